@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MenuPage : MonoBehaviour {
+	public MenuState IdentyfikatorMenu;
+	public bool Aktywne;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class WpadanieRyby : MonoBehaviour {
+	
+
+	
+	public void OnShopEventBuy() {
+		animation.Play();
+	}
+	
+}
