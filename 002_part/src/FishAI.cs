@@ -143,7 +143,7 @@ public class FishAI : MonoBehaviour {
         }
         //////////////////////////////klik..................
         if (Palec.instance) {
-            if (Palec.instance.state == state.hover) {
+            if (Palec.instance.state == 1) {
                 SM.processEvent(transitionEvent.palec_dotyka);
 
                 palec_active = true;
@@ -153,7 +153,7 @@ public class FishAI : MonoBehaviour {
             }
         }
         ///////////////////////////...meditation....
-        if (SM.getCurrentState().state_id == aiStateID.spi) { //medituj
+        if (SM.getCurrentState().state_id == aiStateID.plywa_normalnie) { //medituj
             Speeeed_target = 0.8f;
             Speeeed_Celowania_target = 0.9f;
             PlynDoPrzodu();

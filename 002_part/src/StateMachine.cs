@@ -10,48 +10,6 @@ using UnityEngine;
 
 
 /// <summary>
-/// Mood identifiers; the constructor tags each aiState with one of them.
-/// </summary>
-public enum aiStateID
-{
-    plywa_normalnie,
-    rozglada_sie,
-    plynie_do_jedzenia,
-    patrzy_na_jedzenie,
-    zjada_pokarm,
-    plynie_do_palca,
-    patrzy_na_palec,
-    zdenerwowana,
-    bezpieczne_miejsce,
-    ucieka,
-    ukryta
-}
-
-/// <summary>
-/// Inputs to processEvent. An event with no transition from the current state is ignored, and
-/// update raises timer_w_stanie on its own.
-/// </summary>
-public enum transitionEvent
-{
-    wpadlo_jedzenie,
-    jedzenie_w_zasiegu,
-    brak_jedzenia,
-    rozmyslila_sie_od_jedzenia,
-    zjada,
-    zjedzony,
-    palec_dotyka,
-    palec_koniec,
-    palec_blisko,
-    palec_daleko,
-    nowy_przedmiot,
-    natarczywe_pukanie,
-    ukryla_sie,
-    timer_w_stanie,
-    nowy_cel,
-    pukanie_w_szybke
-}
-
-/// <summary>
 /// Holds one shared instance of every state, so other code can compare getCurrentState() against a
 /// specific public field.
 /// </summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ThemeItem : MonoBehaviour {
+public partial class ThemeItem : MonoBehaviour {
 	public GameObject ThemeIcon;
 	
 	public int id;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class ThemeItem : MonoBehaviour
+public partial class ThemeItem : MonoBehaviour
 {
 	public ThemeItem()
 	{
