@@ -36,6 +36,15 @@ public static partial class Player {
 	public static void AddLevel(string name, Action build) { levels.Add(new KeyValuePair<string, Action>(name, build)); }
 
 	/// <summary>
+	/// The level a script has just asked Application.LoadLevel for, taken back.
+	/// </summary>
+	public static object TakeLevelRequest() {
+		object level = pendingLevel;
+		pendingLevel = null;
+		return level;
+	}
+
+	/// <summary>
 	/// Takes an object out of the scene: a prefab or other asset that only Instantiate brings in.
 	/// </summary>
 	public static T Asset<T>(T asset) where T : Object {
@@ -87,6 +96,7 @@ public static partial class Player {
 		} finally {
 			loading = false;
 		}
+		Console.WriteLine("[player] level " + index + " loaded");
 		foreach (GameObject g in objects.ToList())
 			foreach (Behaviour b in g.components.OfType<Behaviour>().ToList()) Wake(b);
 	}
