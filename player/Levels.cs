@@ -1,0 +1,423 @@
+/*
+ * The levels, built in code as Unity's scene files and prefabs would hold them: 0 the loading
+ * screen, 1 the aquarium, 2 the demo tank. Objects are named after the field or ButtonID that
+ * points at them; textures are blank and named after their field; texts are short placeholders
+ * with the {0} the code formats.
+ */
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Levels {
+	public static bool Demo;
+	static bool registered;
+
+	const int GUI = 11;
+	const float Width = 100;
+
+	public static void Register() {
+		if (registered) return;
+		registered = true;
+		Player.AddLevel("Loading", LoadingScreen);
+		// level 1 takes the scene name that GameMenu.LoadQuariumLevel asks for
+		typeof(GameMenu).GetMethod("LoadQuariumLevel", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new GameMenu(), null);
+		Player.AddLevel((string)Player.TakeLevelRequest(), Aquarium);
+		Player.AddLevel("Demo", DemoTank);
+	}
+
+	#region level 0
+	static void LoadingScreen() {
+		Camera cam = Go("Main Camera", null, 0, 0, -10).AddComponent<Camera>();
+		cam.gameObject.tag = "MainCamera";
+		cam.orthographic = true;
+		LoadingTextss loading = Text(null, "LoadingText", "").gameObject.AddComponent<LoadingTextss>();
+		loading.DEMO = Demo;
+		loading.LoadingTexts = new[] {
+			"Tap the glass once and your fish comes to see who is there; tap it five times and it hides.",
+			"Points grow while you are away, but a hungry fish earns only half of them.",
+			"Hold your finger on the glass and the fish will follow it around the tank.",
+		};
+		loading.LoadingScreen = Tex("LoadingScreen");
+		loading.LoadingScreenDemo = Tex("LoadingScreenDemo");
+	}
+	#endregion
+
+	#region level 1
+	static void Aquarium() {
+		Tank();
+		Menu();
+	}
+
+	/// <summary>
+	/// The main camera, the walls the fish feel with their whiskers (layer 13) and the managers.
+	/// </summary>
+	static void Tank() {
+		GameObject main = Go("Main Camera", null, 0, 18.5f, -145);
+		main.tag = "MainCamera";
+		Camera cam = main.AddComponent<Camera>();
+		cam.fieldOfView = 16;
+		cam.cullingMask = ~(1 << GUI);
+		main.AddComponent<CameraControl>();
+		AudioSource puk = main.AddComponent<AudioSource>();
+		puk.playOnAwake = false;
+		puk.clip = Sound("Puk", 0.2f);
+		Wall("LeftWall", -38, 22, 35, 4, 50, 60);
+		Wall("RightWall", 38, 22, 35, 4, 50, 60);
+		Wall("Floor", 0, 2, 35, 80, 4, 60);
+		Wall("BackWall", 0, 22, 64, 80, 50, 4);
+		Wall("FrontGlass", 0, 22, 6, 80, 50, 4);
+		Go("SaveGame").AddComponent<SaveGame>();
+		Go("NewItemQueue").AddComponent<NewItemQueue>();
+		Go("AkcjeUzytkownika").AddComponent<AkcjeUzytkownika>();
+		Go("FishRegister").AddComponent<FishRegister>();
+		Go("Platform").AddComponent<Platform>();
+		Go("MainLoop").AddComponent<MainLoop>();
+		Go("iPhoneStuff").AddComponent<iPhoneStuff>();
+		Shop shop = Go("Shop").AddComponent<Shop>();
+		shop.ThemesIcons = new Texture2D[0];
+		shop.ThemeNames = new string[0];
+		shop.IAPThemesIcons = new Texture2D[0];
+	}
+
+	static void Wall(string name, float x, float y, float z, float w, float h, float d) {
+		GameObject wall = Go(name, null, x, y, z);
+		wall.layer = 13;
+		wall.AddComponent<BoxCollider>().size = new Vector3(w, h, d);
+	}
+
+	/// <summary>
+	/// GameMenu, the GUI camera under its handler (layer 11 only) and the pages, 100 apart on x so
+	/// that the camera at one page shows none of the others.
+	/// </summary>
+	static void Menu() {
+		GameObject handler = Go("GUICameraHandler", null, 0, 1000, 0);
+		handler.layer = GUI;
+		Camera gui = Go("GUICamera", handler, 0, 0, -10).AddComponent<Camera>();
+		gui.orthographic = true;
+		gui.orthographicSize = 10;
+		gui.cullingMask = 1 << GUI;
+		PointsPopup popup = Text(handler, "PointsPopup", "+{0} points", 0, 5).gameObject.AddComponent<PointsPopup>();
+		popup.Text = popup.GetComponent<TextMesh>();
+		popup.Emiter = popup.gameObject.AddComponent<ParticleEmitter>();
+		Clips(popup.gameObject, Clip("Popup", 0.5f, 0.1f, "Emit"));
+
+		GameObject photo = Go("PhotoCamera", null, 0, 18.5f, -145);
+		Camera photoCam = photo.AddComponent<Camera>();
+		photoCam.fieldOfView = 16;
+		photoCam.cullingMask = ~(1 << GUI);
+		photoCam.enabled = false;
+
+		GameMenu menu = Go("GameMenu").AddComponent<GameMenu>();
+		Clips(menu.gameObject, Clip("Fade In Long", 0.6f, 0.6f, "onWylotEnd"), Clip("Fade In", 0.3f, 0.3f, "onWylotEnd"), Clip("Fade Out", 0.3f, 0.3f, "onWlotEnd"));
+		menu.FadeMaterials = new[] { Mat("Fade") };
+		menu.GUICameraHandler = handler;
+		menu.GUICamera = gui;
+		menu.PhotoCamera = photoCam;
+		menu.PhotoTexture = new RenderTexture(320, 480, 16) { name = "PhotoTexture" };
+		menu.MailTopic = "A photo of my aquarium";
+		menu.MailText1 = new TextAsset("Look at my fish: {0}");
+		menu.StandbyPage = StandbyPage(0);
+		menu.LoadingPage = LoadingPage(1);
+		menu.PanelPage = PanelPage(2);
+		menu.InventoryPage = InventoryPage(3, gui);
+		menu.ThemesPage = ThemesPage(4, gui);
+		menu.IAPPage = IAPPage(5, gui);
+		menu.CreditsPage = CreditsPage(6);
+		menu.OptionsPage = OptionsPage(7);
+		menu.HelpPage = HelpPage(8, gui);
+		menu.PhotoShootPage = PhotoShootPage(9);
+		menu.AktywneMenu = menu.LoadingPage;
+		handler.transform.position = menu.LoadingPage.transform.position;
+	}
+
+	static MenuPage Page(string name, MenuState id, int slot) {
+		GameObject g = Go(name, null, slot * Width, 1000, 0);
+		g.layer = GUI;
+		MenuPage page = g.AddComponent<MenuPage>();
+		page.IdentyfikatorMenu = id;
+		return page;
+	}
+
+	static MenuPage StandbyPage(int slot) {
+		MenuPage page = Page("StandbyPage", MenuState.Standby, slot);
+		GameObject g = page.gameObject;
+		StandbyPage standby = g.AddComponent<StandbyPage>();
+		standby.StandbyText = Text(g, "StandbyText", "", 0, 3);
+		standby.WelcomeText = new TextAsset("Welcome to your own aquarium! Open the shop and buy your first tank to begin.");
+		standby.AkwariumText = new TextAsset("Your tank is ready. Now buy a fish to live in it, from the first category of the shop.");
+		standby.FishText = new TextAsset("Your fish has moved in! Give it some gravel to dig in and make it feel at home.");
+		standby.GravelText = new TextAsset("Nice gravel. Your fish will be hungry soon, so buy some food in the shop too.");
+		standby.FoodText = new TextAsset("Tap the food button, then tap the water to drop food for your fish. Buy a theme next.");
+		standby.WelcomeTexts1 = new[] { "Good to see you again! Your fish swam a few circles while you were away." };
+		standby.WelcomeTexts2 = new[] { "You were away for days and your fish is very hungry. Please feed it soon!" };
+		standby.GUIClock = Quad(g, "GUIClock", 0, 8);
+		standby.InventoryButton = ButtonAt(g, Buttons.Inventory, 0, -6);
+		standby.ExitButton = ButtonAt(g, Buttons.MainPanel, 0, -8.5f);
+		return page;
+	}
+
+	static MenuPage LoadingPage(int slot) {
+		MenuPage page = Page("LoadingPage", MenuState.Loading, slot);
+		page.gameObject.AddComponent<LoadingTextInGame>().LoadingText = Text(page.gameObject, "LoadingText", "", 0, 0);
+		return page;
+	}
+
+	static MenuPage PanelPage(int slot) {
+		MenuPage page = Page("PanelPage", MenuState.Panel, slot);
+		GameObject g = page.gameObject;
+		PanelPage panel = g.AddComponent<PanelPage>();
+		panel.ShopButton = ButtonAt(g, Buttons.Inventory, -4.5f, -8.5f);
+		panel.FoodButton = ButtonAt(g, Buttons.Food, -1.5f, -8.5f);
+		Switcher(panel.FoodButton);
+		panel.MoveButton = ButtonAt(g, Buttons.MoveItem, 1.5f, -8.5f);
+		panel.ThemesButton = ButtonAt(g, Buttons.ThemesSelector, 4.5f, -8.5f);
+		panel.IAPButton = ButtonAt(g, Buttons.IAPMenu, -4.5f, 8.5f);
+		panel.BuyFullButton = ButtonAt(g, Buttons.DemoBuyGame, 0, 8.5f);
+		panel.CreditsButton = ButtonAt(g, Buttons.Credits, 4.5f, 8.5f);
+		panel.NewItemMarker = Icon(Go("NewItemMarker", g, -4.5f, -7.3f));
+		panel.FoodSelected = Quad(g, "FoodSelected", -1.5f, -7.3f);
+		panel.MoveSelected = Quad(g, "MoveSelected", 1.5f, -7.3f);
+
+		NewItemsPopup news = Go("NewItemsPopup", g, 0, 4).AddComponent<NewItemsPopup>();
+		news.item1 = Text(news.gameObject, "item1", "", 1, 1);
+		news.item2 = Text(news.gameObject, "item2", "", 1, -1);
+		news.icon1 = Switcher(Go("icon1", news.gameObject, -3, 1));
+		news.icon2 = Switcher(Go("icon2", news.gameObject, -3, -1));
+		news.More = Text(news.gameObject, "More", "and more", 1, -2).gameObject;
+		panel.NewItemsPopup = news.gameObject;
+
+		NextItemPopup next = Go("NextItemPopup", g, 0, -3).AddComponent<NextItemPopup>();
+		next.icon = Switcher(Go("icon", next.gameObject, -3, 0));
+		next.InMinutes = Text(next.gameObject, "InMinutes", "in minutes", 1, 0).gameObject;
+		next.InHours = Text(next.gameObject, "InHours", "in hours", 1, 0).gameObject;
+		next.InDays = Text(next.gameObject, "InDays", "in days", 1, 0).gameObject;
+		next.ProgressBar = Quad(next.gameObject, "ProgressBar", 0, -1);
+		panel.NextItemPopup = next.gameObject;
+		return page;
+	}
+
+	static MenuPage InventoryPage(int slot, Camera gui) {
+		// the selector comes first, so that its Start has run when InventoryPage's Start fills it
+		ShopSelector selector = Selector<ShopSelector>(null, "ShopSelector", slot * Width, 1000, 12, 10.5f);
+		MenuPage page = Page("InventoryPage", MenuState.Inventory, slot);
+		GameObject g = page.gameObject;
+		selector.gameObject.layer = GUI;
+		selector.transform.parent = g.transform;
+		InventoryPage inventory = g.AddComponent<InventoryPage>();
+		inventory.Points = Text(g, "Points", "{0}: {1} points", 0, 9.3f);
+		inventory.NextItemFrame = Quad(g, "NextItemFrame", 0, 8.2f);
+		inventory.NextItemPoints = Text(inventory.NextItemFrame, "NextItemPoints", "next item in {0} points", 1, 0);
+		inventory.NextItemIcon = Switcher(Go("NextItemIcon", inventory.NextItemFrame, -4, 0));
+		inventory.IkonkiKategori = new FastGUITextureC[7];
+		inventory.IkonkiKategoriNewItem = new FastGUITextureC[7];
+		// category buttons in the order of eKategorieSelectora, the index InventoryPage gives them
+		Buttons[] categories = { Buttons.KategoriaRybie, Buttons.KategoriaKamienie, Buttons.KategoriaRosliny, Buttons.KategoriaDriftwood, Buttons.KategoriaBackdrops, Buttons.KategoriaZegary, Buttons.KategoriaWraki };
+		for (int i = 0; i != 7; i++) {
+			GameObject button = ButtonAt(g, categories[i], -5.4f + i * 1.8f, 6.5f);
+			button.GetComponent<BoxCollider>().size = new Vector3(1.6f, 1.6f, 1);
+			inventory.IkonkiKategori[i] = Icon(button);
+			inventory.IkonkiKategoriNewItem[i] = Icon(Go("NewItem", button, 0, 0.6f));
+		}
+		ButtonAt(g, Buttons.MainPanel, -3, -8.5f);
+		ButtonAt(g, Buttons.ChangeName, 3, -8.5f);
+
+		selector.MenuCamera = gui;
+		selector.menu_page = page;
+		selector.dy = 2;
+		selector.SelectorRoot = Go("SelectorRoot", selector.gameObject, 0, 4);
+		GameObject item = Go("ShopItem");
+		item.layer = GUI;
+		item.AddComponent<BoxCollider>().size = new Vector3(10, 1.8f, 1);
+		ShopItem shopItem = item.AddComponent<ShopItem>();
+		shopItem.Name = Text(item, "Name", "", 1, 0);
+		shopItem.Status = Switcher(Go("Status", item, -4, 0));
+		selector.ItemPrefab = Player.Asset(item);
+		inventory.Selector = selector;
+		return page;
+	}
+
+	static MenuPage ThemesPage(int slot, Camera gui) {
+		MenuPage page = Page("ThemesPage", MenuState.ThemeSelector, slot);
+		GameObject g = page.gameObject;
+		ThemesPage themes = g.AddComponent<ThemesPage>();
+		themes.SelectButton = ButtonAt(g, Buttons.SelectTheme, 0, -5);
+		themes.MorePoints = Text(g, "MorePoints", "You need {0} points for this theme", 0, -5).gameObject;
+		ThemeSelector selector = Selector<ThemeSelector>(g, "ThemeSelector", 0, 2, 13, 6);
+		selector.MenuCamera = gui;
+		selector.menu_page = page;
+		selector.dx = 4;
+		selector.SelectorRoot = Go("SelectorRoot", selector.gameObject, 0, 0);
+		selector.ItemPrefab = ThemeItemPrefab();
+		themes.Selector = selector;
+		ButtonAt(g, Buttons.MainPanel, 0, -8.5f);
+		return page;
+	}
+
+	static GameObject ThemeItemPrefab() {
+		GameObject item = Go("ThemeItem");
+		item.layer = GUI;
+		item.AddComponent<ThemeItem>().ThemeIcon = Quad(item, "ThemeIcon", 0, 0);
+		return Player.Asset(item);
+	}
+
+	static MenuPage IAPPage(int slot, Camera gui) {
+		MenuPage page = Page("IAPPage", MenuState.IAP, slot);
+		GameObject g = page.gameObject;
+		IAPPage iap = g.AddComponent<IAPPage>();
+		iap.BuyButton = ButtonAt(g, Buttons.BuyIAP, 0, -5);
+		iap.BuyButtonText = Text(iap.BuyButton, "BuyButtonText", "", 0, 0);
+		IAPSelector selector = Selector<IAPSelector>(g, "IAPSelector", 0, 2, 13, 6);
+		selector.MenuCamera = gui;
+		selector.menu_page = page;
+		selector.dx = 4;
+		selector.SelectorRoot = Go("SelectorRoot", selector.gameObject, 0, 0);
+		selector.ItemPrefab = ThemeItemPrefab();
+		iap.Selector = selector;
+		iap.IAPIcons = new Texture2D[9];
+		iap.IAPProductIdentifiers = new string[9];
+		iap.IAPProductIdentifiersHD = new string[9];
+		iap.IAPPrices = new string[9];
+		for (int i = 0; i != 9; i++) {
+			iap.IAPIcons[i] = Tex("IAPIcon" + i);
+			iap.IAPProductIdentifiers[i] = "example.studio.aquarium.item" + i;
+			iap.IAPProductIdentifiersHD[i] = "example.studio.aquarium.hd.item" + i;
+			iap.IAPPrices[i] = i == 6 ? "2.99" : "0.99";
+		}
+		ButtonAt(g, Buttons.MainPanel, 0, -8.5f);
+		return page;
+	}
+
+	static MenuPage CreditsPage(int slot) {
+		MenuPage page = Page("CreditsPage", MenuState.Credits, slot);
+		GameObject g = page.gameObject;
+		CreditsPage credits = g.AddComponent<CreditsPage>();
+		credits.Options = ButtonAt(g, Buttons.Options, -3, 2);
+		credits.SendEmail = ButtonAt(g, Buttons.SendEmail, 3, 2);
+		ButtonAt(g, Buttons.MoreGames, -3, 0);
+		ButtonAt(g, Buttons.Help, 3, 0);
+		ButtonAt(g, Buttons.OnlineHelp, -3, -2);
+		ButtonAt(g, Buttons.MainPanel, 0, -8.5f);
+		FillObjects(credits, 3, -2);
+		return page;
+	}
+
+	static MenuPage OptionsPage(int slot) {
+		MenuPage page = Page("OptionsPage", MenuState.Options, slot);
+		GameObject g = page.gameObject;
+		OptionsPage options = g.AddComponent<OptionsPage>();
+		options.ClockText = Text(ButtonAt(g, Buttons.OptionClock, 0, 3), "ClockText", "", 0, 0);
+		options.SoundText = Text(ButtonAt(g, Buttons.OptionSound, 0, 0), "SoundText", "", 0, 0);
+		options.CameraText = Text(ButtonAt(g, Buttons.OptionCamera, 0, -3), "CameraText", "", 0, 0);
+		ButtonAt(g, Buttons.MainPanel, 0, -8.5f);
+		return page;
+	}
+
+	static MenuPage HelpPage(int slot, Camera gui) {
+		MenuPage page = Page("HelpPage", MenuState.Help, slot);
+		GameObject g = page.gameObject;
+		VerticalScroll scroll = Selector<VerticalScroll>(g, "VerticalScroll", 0, 1, 12, 15);
+		scroll.MenuCamera = gui;
+		scroll.MaxY = 10;
+		scroll.Scrolled = Text(scroll.gameObject, "HelpText", "Buy items in the shop with the points your fish earns.\nFeed the fish when it is hungry.\nPick a theme once you have the points.", 0, 0).gameObject;
+		ButtonAt(g, Buttons.MainPanel, 0, -8.5f);
+		return page;
+	}
+
+	static MenuPage PhotoShootPage(int slot) {
+		MenuPage page = Page("PhotoShootPage", MenuState.PhotoShoot, slot);
+		page.gameObject.AddComponent<PhotoShootPage>();
+		ButtonAt(page.gameObject, Buttons.MakePhoto, 0, -6);
+		ButtonAt(page.gameObject, Buttons.MainPanel, 0, -8.5f);
+		return page;
+	}
+	#endregion
+
+	#region level 2
+	static void DemoTank() {
+		Go("Main Camera", null, 0, 18.5f, -145).AddComponent<Camera>().gameObject.tag = "MainCamera";
+	}
+	#endregion
+
+	#region helpers
+	static GameObject Go(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0) {
+		GameObject g = new GameObject(name);
+		if (parent != null) {
+			g.layer = parent.layer;
+			g.transform.parent = parent.transform;
+		}
+		g.transform.localPosition = new Vector3(x, y, z);
+		return g;
+	}
+
+	static Texture2D Tex(string name) { return new Texture2D(4, 4) { name = name }; }
+	static Material Mat(string name) { return new Material((Shader)null) { name = name }; }
+
+	static GameObject Quad(GameObject parent, string name, float x, float y) {
+		GameObject g = Go(name, parent, x, y);
+		g.AddComponent<MeshRenderer>().sharedMaterial = Mat(name);
+		return g;
+	}
+	static TextMesh Text(GameObject parent, string name, string text, float x = 0, float y = 0) {
+		TextMesh t = Quad(parent, name, x, y).AddComponent<TextMesh>();
+		t.text = text;
+		return t;
+	}
+	/// <summary>
+	/// A quad of an icon strip of eight cells, one for each category, food colour or status.
+	/// </summary>
+	static FastGUITextureC Icon(GameObject g) {
+		FastGUITextureC icon = g.GetComponent<FastGUITextureC>() ?? g.AddComponent<FastGUITextureC>();
+		if (!icon.renderer.sharedMaterial) icon.renderer.sharedMaterial = Mat(g.name);
+		icon.Wymiary = new Vector2(1, 1);
+		icon.UvWidth = new Vector2(0.125f, 1);
+		return icon;
+	}
+	static GUIIconSwitcher Switcher(GameObject g) {
+		Icon(g);
+		GUIIconSwitcher s = g.AddComponent<GUIIconSwitcher>();
+		s.IconsStartUV = new Vector2[8];
+		for (int i = 0; i != 8; i++) s.IconsStartUV[i] = new Vector2(i * 0.125f, 0);
+		return s;
+	}
+
+	static GameObject ButtonAt(GameObject page, Buttons id, float x, float y) {
+		GameObject g = Quad(page, id.ToString(), x, y);
+		g.AddComponent<BoxCollider>().size = new Vector3(2.8f, 1.5f, 1);
+		g.AddComponent<Button>().ButtonID = id;
+		return g;
+	}
+
+	/// <summary>
+	/// A component that a drag on its own collider moves.
+	/// </summary>
+	static T Selector<T>(GameObject page, string name, float x, float y, float w, float h) where T : Component {
+		GameObject g = Go(name, page, x, y);
+		g.AddComponent<BoxCollider>().size = new Vector3(w, h, 1);
+		return g.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A plain object, named after the field, for every GameObject field still empty.
+	/// </summary>
+	static void FillObjects(Component c, float x, float y) {
+		foreach (FieldInfo f in c.GetType().GetFields())
+			if (f.FieldType == typeof(GameObject) && f.GetValue(c) == null) f.SetValue(c, Quad(c.gameObject, f.Name, x, y));
+	}
+
+	static AudioClip Sound(string name, float length) { return new AudioClip { name = name, length = length }; }
+
+	static AnimationClip Clip(string name, float length, float eventTime = -1, string function = null) {
+		AnimationClip clip = new AnimationClip { name = name, length = length };
+		if (function != null) clip.AddEvent(new AnimationEvent { time = eventTime, functionName = function });
+		return clip;
+	}
+	/// <summary>
+	/// An Animation holding the clips; the first is its default clip.
+	/// </summary>
+	static Animation Clips(GameObject g, params AnimationClip[] clips) {
+		Animation a = g.AddComponent<Animation>();
+		a.clips = clips;
+		a.clip = clips[0];
+		return a;
+	}
+	#endregion
+}
