@@ -361,6 +361,7 @@ public class AnimationEvent {
 
 public class AnimationClip : Object {
 	public float length;
+	public WrapMode wrapMode;
 	public AnimationEvent[] events = new AnimationEvent[0];
 	public void AddEvent(AnimationEvent evt) { events = events.Concat(new[] { evt }).OrderBy(e => e.time).ToArray(); }
 }
@@ -388,13 +389,16 @@ public class Animation : Behaviour {
 	public AnimationClip clip;
 	public AnimationClip[] clips = new AnimationClip[0];
 	public string[] clipNames = new string[0];
+	public bool playAutomatically = true;
 	[NonSerialized] List<AnimationState> states;
+
+	void Awake() { if (playAutomatically) Play(); }
 
 	List<AnimationState> States {
 		get {
 			if (states == null) {
 				states = new List<AnimationState>();
-				for (int i = 0; i != clips.Length; i++) states.Add(new AnimationState { name = i < clipNames.Length ? clipNames[i] : clips[i].name, clip = clips[i] });
+				for (int i = 0; i != clips.Length; i++) states.Add(new AnimationState { name = i < clipNames.Length ? clipNames[i] : clips[i].name, clip = clips[i], wrapMode = clips[i].wrapMode });
 			}
 			return states;
 		}
@@ -404,7 +408,7 @@ public class Animation : Behaviour {
 	public void AddClip(AnimationClip clip, string newName) {
 		clipNames = clips.Select((c, i) => i < clipNames.Length ? clipNames[i] : c.name).Concat(new[] { newName }).ToArray();
 		clips = clips.Concat(new[] { clip }).ToArray();
-		States.Add(new AnimationState { name = newName, clip = clip });
+		States.Add(new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode });
 	}
 	public bool Play() { return clip && Play(clip.name); }
 	/// <summary>

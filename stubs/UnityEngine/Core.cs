@@ -211,7 +211,8 @@ public class Transform : Component, IEnumerable {
 	[NonSerialized] internal List<Transform> children = new List<Transform>();
 
 	/// <summary>
-	/// Setting it keeps the world position and rotation, as in Unity.
+	/// Setting it keeps the world position and rotation, as in Unity; a child of a prefab is part
+	/// of the prefab.
 	/// </summary>
 	public Transform parent {
 		get { return m_Parent; }
@@ -219,6 +220,7 @@ public class Transform : Component, IEnumerable {
 			Vector3 p = position;
 			Quaternion r = rotation;
 			SetParent(value);
+			if (value != null && value.go.isAsset) Player.Asset(go);
 			position = p;
 			rotation = r;
 		}
