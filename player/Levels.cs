@@ -73,6 +73,9 @@ public static partial class Levels {
 		Go("MainLoop").AddComponent<MainLoop>();
 		Go("iPhoneStuff").AddComponent<iPhoneStuff>();
 		Shop shop = Go("Shop").AddComponent<Shop>();
+		shop.Inventory = Inventory();
+		shop.Palec = Finger();
+		ItemPrefabs();
 		shop.ThemesIcons = new Texture2D[0];
 		shop.ThemeNames = new string[0];
 		shop.IAPThemesIcons = new Texture2D[0];
@@ -415,6 +418,7 @@ public static partial class Levels {
 	/// </summary>
 	static Animation Clips(GameObject g, params AnimationClip[] clips) {
 		Animation a = g.AddComponent<Animation>();
+		a.playAutomatically = false;
 		a.clips = clips;
 		a.clip = clips[0];
 		return a;
