@@ -66,6 +66,7 @@ public class Palec : MonoBehaviour {
 					go.name="Jedzenie"+Random.Range(0,100).ToString();
 				
 					AkcjeUzytkownika.instance.AddJedzenie(go);
+					PlayerPrefs.SetInt("Statistics_Feed",PlayerPrefs.GetInt("Statistics_Feed")+1);
 				
 					GameMenu.instance.KarmienieMode=false;
 				}

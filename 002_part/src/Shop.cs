@@ -175,6 +175,7 @@ public class Shop : MonoBehaviour {
 				info.save_id = item.SaveID;
 				info.Typ = item.Typ;
 				Itemy_w_akwarium.Add(new_item);
+				AkcjeUzytkownika.instance.NowyPrzedmiot = true;
 
 				
 				
