@@ -94,6 +94,11 @@ public static partial class Player {
 		}
 	}
 
+	/// <summary>
+	/// The touches of the next frame, as the screen would give them; the first is the mouse.
+	/// </summary>
+	public static void Touch(params Vector2[] points) { Input.Set(points); }
+
 	static int Count(float seconds) { return Math.Max(1, (int)Math.Round(seconds / Time.step)); }
 	static void Frames(float seconds, Vector2[] touches) {
 		for (int i = Count(seconds); i > 0; i--) {

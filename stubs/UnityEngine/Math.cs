@@ -193,6 +193,7 @@ public static class Mathf {
 
 public static class Random {
 	static System.Random rng = new System.Random();
+	public static int seed { set { rng = new System.Random(value); } }
 	public static float value { get { return (float)rng.NextDouble(); } }
 	/// <summary>
 	/// Both ends included, as in Unity.
