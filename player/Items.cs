@@ -75,7 +75,7 @@ public static partial class Levels {
 		themes.AddComponent<ThemeItem>().ThemeIcon = themes;
 		Prefab("Zabawka", -30, 30, 60);
 
-		Prefab("Kamien", -20, 6, 40).AddComponent<HidePlace>();
+		Prefab("Kamien", -6, 14, 30).AddComponent<HidePlace>();
 		Prefab("Driftwood", 20, 6, 45).AddComponent<HidePlace>();
 		Prefab("TloBlue", 0, 22, 63);
 		Prefab("TloReef", 0, 22, 63);
@@ -134,7 +134,7 @@ public static partial class Levels {
 		GameObject fish = Player.Resource(resource, Go(resource, null, x, 20, 30));
 		FishAI ai = fish.AddComponent<FishAI>();
 		ai.FishID = id;
-		Range(ai.RandPredkosci, 1, 3, 0.1f, 0.5f, 0.05f, 0.2f);
+		Range(ai.RandPredkosci, 1, 3, 0.15f, 0.7f, 0.05f, 0.2f);
 		Range(ai.RandSkrecania, 1, 3, 0.5f, 1.5f, 0.05f, 0.2f);
 		Range(ai.RandPoziomu, 1, 3, 0.5f, 1.5f, 0.05f, 0.2f);
 		Clips(fish, Clip("wpadanie", 0.5f), Clip("idle", 1), Clip("idle_middle", 1), Clip("idle_full", 1), Clip("swimming", 1), Clip("turnRight20", 0.5f), Clip("turnLeft20", 0.5f));
@@ -208,7 +208,7 @@ public static partial class Levels {
 		g.transform.rotation = Quaternion.AngleAxis(-90, Vector3.right);
 		g.AddComponent<MeshRenderer>().sharedMaterial = Mat(name);
 		Jedzenie j = g.AddComponent<Jedzenie>();
-		j.distance = 40;
+		j.distance = 60;
 		j.life_time = 30;
 		j.Kolor = colour;
 		return Player.Asset(g);
