@@ -72,6 +72,7 @@ public static partial class Levels {
 		Go("Platform").AddComponent<Platform>();
 		Go("MainLoop").AddComponent<MainLoop>();
 		Go("iPhoneStuff").AddComponent<iPhoneStuff>();
+		Go("AudioSourceSuspendHack").AddComponent<AudioSourceSuspendHack>();
 		Shop shop = Go("Shop").AddComponent<Shop>();
 		shop.Inventory = Inventory();
 		shop.Palec = Finger();

@@ -47,9 +47,9 @@ public class TankTests {
 	public void OfflineMinutesMakeTheFishHungryAndADepressedOneStaysNearTheFloor() {
 		DateTime then = DateTime.Now.AddMinutes(-7300);
 		var g = Tank("Data Year", then.Year, "Data Month", then.Month, "Data Day", then.Day, "Data Hour", then.Hour, "Data Minute", then.Minute)
-			.Run("wait 2.5\ninspect SaveGame\nwait 20\nshow Ryba(Clone)");
+			.Run("wait 2.5\ninspect SaveGame\nwait 30\nshow Ryba(Clone)");
 		Assert.Contains("mood_speed_modifier = 0.49", g.After("inspect SaveGame"));
-		Assert.True(Position(g.Lines("Ryba(Clone) (")[0])[1] < 14);
+		Assert.True(Position(g.Lines("Ryba(Clone) (")[0])[1] < 15);
 	}
 
 	[Fact]

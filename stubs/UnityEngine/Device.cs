@@ -31,6 +31,7 @@ public static partial class Player {
 				if (w[0] == "kill") return;
 				if (w[0] == "quit") break;
 				Command(w, rest);
+				PlayerPrefs.Flush();
 			} catch (Exception e) {
 				Console.WriteLine("cannot do that: " + e.Message);
 			}
