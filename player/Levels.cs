@@ -48,7 +48,8 @@ public static partial class Levels {
 	}
 
 	/// <summary>
-	/// The main camera, the walls the fish feel with their whiskers (layer 13) and the managers.
+	/// The main camera, the floor and back wall the fish feel with their whiskers (layer 13), the
+	/// managers and the water the themes tint.
 	/// </summary>
 	static void Tank() {
 		GameObject main = Go("Main Camera", null, 0, 18.5f, -145);
@@ -60,11 +61,8 @@ public static partial class Levels {
 		AudioSource puk = main.AddComponent<AudioSource>();
 		puk.playOnAwake = false;
 		puk.clip = Sound("Puk", 0.2f);
-		Wall("LeftWall", -38, 22, 35, 4, 50, 60);
-		Wall("RightWall", 38, 22, 35, 4, 50, 60);
 		Wall("Floor", 0, 2, 35, 80, 4, 60);
-		Wall("BackWall", 0, 22, 64, 80, 50, 4);
-		Wall("FrontGlass", 0, 22, 6, 80, 50, 4);
+		Wall("BackWall", 0, 22, 64, 80, 44, 4);
 		Go("SaveGame").AddComponent<SaveGame>();
 		Go("NewItemQueue").AddComponent<NewItemQueue>();
 		Go("AkcjeUzytkownika").AddComponent<AkcjeUzytkownika>();
@@ -77,9 +75,7 @@ public static partial class Levels {
 		shop.Inventory = Inventory();
 		shop.Palec = Finger();
 		ItemPrefabs();
-		shop.ThemesIcons = new Texture2D[0];
-		shop.ThemeNames = new string[0];
-		shop.IAPThemesIcons = new Texture2D[0];
+		Themes(shop);
 	}
 
 	static void Wall(string name, float x, float y, float z, float w, float h, float d) {

@@ -215,6 +215,15 @@ public class Material : Object {
 	public Vector2 GetTextureOffset(string propertyName) { return Get<Vector2>(propertyName + " offset"); }
 	public void SetTextureOffset(string propertyName, Vector2 offset) { values[propertyName + " offset"] = offset; }
 	public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+	/// <summary>
+	/// Its main texture, colour and texture offsets, as the player's dump shows them.
+	/// </summary>
+	internal string Describe() {
+		string d = mainTexture ? " texture " + mainTexture.name : "";
+		foreach (var v in values)
+			if (v.Key == "_Color" || v.Key.EndsWith(" offset")) d += " " + v.Key + " " + v.Value;
+		return d;
+	}
 	public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 	public Vector2 mainTextureScale {
 		get { return values.ContainsKey("_MainTex scale") ? Get<Vector2>("_MainTex scale") : new Vector2(1, 1); }

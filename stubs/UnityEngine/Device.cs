@@ -185,8 +185,7 @@ public static partial class Player {
 					if (c is Animation && ((Animation)c).isPlaying) line += " playing " + ((Animation)c).playing;
 					if (c is ParticleEmitter) line += (((ParticleEmitter)c).emit ? " emitting" : "") + " emitted " + ((ParticleEmitter)c).emitted;
 					if (c is AudioSource) line += " audio " + (((AudioSource)c).isPlaying ? "playing" : "stopped") + (((AudioSource)c).mute ? " muted" : "");
-					if (c is Renderer && ((Renderer)c).sharedMaterial && ((Renderer)c).sharedMaterial.mainTexture)
-						line += " texture " + ((Renderer)c).sharedMaterial.mainTexture.name;
+					if (c is Renderer && ((Renderer)c).sharedMaterial) line += ((Renderer)c).sharedMaterial.Describe();
 				}
 				Console.WriteLine(new string(' ', 2 * (Depth(g) - Depth(root))) + line);
 			}
