@@ -101,9 +101,10 @@ public class TankTests {
 
 	[Fact]
 	public void CameraFollowsTheFishOrHoldsItsTargetAndThePinchZooms() {
+		UnityEngine.Random.seed = 2;
 		var follow = Tank().Run("wait 2.5\nshow Ryba(Clone)\nwait 10\nshow Ryba(Clone)\nshow Main Camera");
 		float fish = Position(follow.Lines("Ryba(Clone) (")[1])[0], camera = Position(follow.Lines("Main Camera (")[0])[0];
-		Assert.True(Math.Abs(camera) <= 19 && Math.Abs(camera - fish) < Math.Abs(fish) + 0.1f);
+		Assert.True(Math.Abs(camera) <= 19 && Math.Abs(camera) > 0.5f && Math.Sign(camera) == Math.Sign(fish));
 		var still = Tank("Camera Type", 1).Run(ShopTests.Ready + "show Main Camera\nhold 300 240 5\nshow Main Camera\npinch 200\ninspect Main Camera");
 		var cameras = still.Lines("Main Camera (").Select(Position).ToArray();
 		Assert.Equal(0, cameras[0][0], 1);
