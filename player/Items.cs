@@ -75,8 +75,8 @@ public static partial class Levels {
 		themes.AddComponent<ThemeItem>().ThemeIcon = themes;
 		Prefab("Zabawka", -30, 30, 60);
 
-		Prefab("Kamien", -6, 14, 30).AddComponent<HidePlace>();
-		Prefab("Driftwood", 20, 6, 45).AddComponent<HidePlace>();
+		Prefab("Kamien", -6, 14, 30).AddComponent<HidePlace>().gameObject.AddComponent<ArcadePopup>();
+		Prefab("Driftwood", 20, 6, 45).AddComponent<HidePlace>().gameObject.AddComponent<ArcadePopup>();
 		Prefab("TloBlue", 0, 22, 63);
 		Prefab("TloReef", 0, 22, 63);
 		Plant("RoslinaGreen", -12);
@@ -174,6 +174,7 @@ public static partial class Levels {
 
 	static void Plant(string resource, float x) {
 		Item_Growable grow = Prefab(resource, x, 5, 55).AddComponent<Item_Growable>();
+		grow.gameObject.AddComponent<ArcadePopup>();
 		grow.IleRazyUrosnie = 3;
 		grow.RosnijOsY = true;
 		grow.PunktowDoFull = 200;

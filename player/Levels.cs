@@ -8,7 +8,7 @@ using System.Reflection;
 using UnityEngine;
 
 public static partial class Levels {
-	public static bool Demo;
+	public static bool Demo, IPad;
 	static bool registered;
 
 	const int GUI = 11;
@@ -44,12 +44,21 @@ public static partial class Levels {
 	#region level 1
 	static void Aquarium() {
 		Tank();
+		Go("MainLoop").AddComponent<MainLoop>();
+		Go("iPhoneStuff").AddComponent<iPhoneStuff>();
+		Go("AudioSourceSuspendHack").AddComponent<AudioSourceSuspendHack>();
+		Go("GlobalGameDataxx").AddComponent<GlobalGameDataxx>();
+		Shop shop = Go("Shop").AddComponent<Shop>();
+		shop.Inventory = Inventory();
+		shop.Palec = Finger();
+		ItemPrefabs();
+		Themes(shop);
 		Menu();
 	}
 
 	/// <summary>
-	/// The main camera, the floor and back wall the fish feel with their whiskers (layer 13), the
-	/// managers and the water the themes tint.
+	/// The main camera, the floor and back wall the fish feel with their whiskers (layer 13) and
+	/// the managers the fish need.
 	/// </summary>
 	static void Tank() {
 		GameObject main = Go("Main Camera", null, 0, 18.5f, -145);
@@ -67,15 +76,7 @@ public static partial class Levels {
 		Go("NewItemQueue").AddComponent<NewItemQueue>();
 		Go("AkcjeUzytkownika").AddComponent<AkcjeUzytkownika>();
 		Go("FishRegister").AddComponent<FishRegister>();
-		Go("Platform").AddComponent<Platform>();
-		Go("MainLoop").AddComponent<MainLoop>();
-		Go("iPhoneStuff").AddComponent<iPhoneStuff>();
-		Go("AudioSourceSuspendHack").AddComponent<AudioSourceSuspendHack>();
-		Shop shop = Go("Shop").AddComponent<Shop>();
-		shop.Inventory = Inventory();
-		shop.Palec = Finger();
-		ItemPrefabs();
-		Themes(shop);
+		Go("Platform").AddComponent<Platform>().iPad = IPad;
 	}
 
 	static void Wall(string name, float x, float y, float z, float w, float h, float d) {
@@ -85,16 +86,39 @@ public static partial class Levels {
 	}
 
 	/// <summary>
-	/// GameMenu, the GUI camera under its handler (layer 11 only) and the pages, 100 apart on x so
-	/// that the camera at one page shows none of the others.
+	/// The GUI camera under its handler, rendering the GUI layer 11 only.
 	/// </summary>
-	static void Menu() {
+	static Camera GuiCamera() {
 		GameObject handler = Go("GUICameraHandler", null, 0, 1000, 0);
 		handler.layer = GUI;
 		Camera gui = Go("GUICamera", handler, 0, 0, -10).AddComponent<Camera>();
 		gui.orthographic = true;
 		gui.orthographicSize = 10;
 		gui.cullingMask = 1 << GUI;
+		return gui;
+	}
+
+	/// <summary>
+	/// GameMenu with its clips, made after the pages, so that their Start has run when its own
+	/// Start sends the first onWlot.
+	/// </summary>
+	static GameMenu NewGameMenu(Camera gui, MenuPage loading) {
+		GameMenu menu = Go("GameMenu").AddComponent<GameMenu>();
+		Clips(menu.gameObject, Clip("Fade In Long", 0.6f, 0.6f, "onWylotEnd"), Clip("Fade In", 0.3f, 0.3f, "onWylotEnd"), Clip("Fade Out", 0.3f, 0.3f, "onWlotEnd"));
+		menu.FadeMaterials = new[] { Mat("Fade") };
+		menu.GUICameraHandler = gui.transform.parent.gameObject;
+		menu.GUICamera = gui;
+		menu.LoadingPage = menu.AktywneMenu = loading;
+		menu.GUICameraHandler.transform.position = loading.transform.position;
+		return menu;
+	}
+
+	/// <summary>
+	/// The pages, 100 apart on x so that the GUI camera at one page shows none of the others.
+	/// </summary>
+	static void Menu() {
+		Camera gui = GuiCamera();
+		GameObject handler = gui.transform.parent.gameObject;
 		PointsPopup popup = Text(handler, "PointsPopup", "+{0} points", 0, 5).gameObject.AddComponent<PointsPopup>();
 		popup.Text = popup.GetComponent<TextMesh>();
 		popup.Emiter = popup.gameObject.AddComponent<ParticleEmitter>();
@@ -106,27 +130,22 @@ public static partial class Levels {
 		photoCam.cullingMask = ~(1 << GUI);
 		photoCam.enabled = false;
 
-		GameMenu menu = Go("GameMenu").AddComponent<GameMenu>();
-		Clips(menu.gameObject, Clip("Fade In Long", 0.6f, 0.6f, "onWylotEnd"), Clip("Fade In", 0.3f, 0.3f, "onWylotEnd"), Clip("Fade Out", 0.3f, 0.3f, "onWlotEnd"));
-		menu.FadeMaterials = new[] { Mat("Fade") };
-		menu.GUICameraHandler = handler;
-		menu.GUICamera = gui;
+		MenuPage standby = StandbyPage(0), loading = LoadingPage(1), panel = PanelPage(2), inventory = InventoryPage(3, gui), themes = ThemesPage(4, gui), iap = IAPPage(5, gui);
+		MenuPage credits = CreditsPage(6), options = OptionsPage(7), help = HelpPage(8, gui), photoShoot = PhotoShootPage(9);
+		GameMenu menu = NewGameMenu(gui, loading);
 		menu.PhotoCamera = photoCam;
 		menu.PhotoTexture = new RenderTexture(320, 480, 16) { name = "PhotoTexture" };
 		menu.MailTopic = "A photo of my aquarium";
 		menu.MailText1 = new TextAsset("Look at my fish: {0}");
-		menu.StandbyPage = StandbyPage(0);
-		menu.LoadingPage = LoadingPage(1);
-		menu.PanelPage = PanelPage(2);
-		menu.InventoryPage = InventoryPage(3, gui);
-		menu.ThemesPage = ThemesPage(4, gui);
-		menu.IAPPage = IAPPage(5, gui);
-		menu.CreditsPage = CreditsPage(6);
-		menu.OptionsPage = OptionsPage(7);
-		menu.HelpPage = HelpPage(8, gui);
-		menu.PhotoShootPage = PhotoShootPage(9);
-		menu.AktywneMenu = menu.LoadingPage;
-		handler.transform.position = menu.LoadingPage.transform.position;
+		menu.StandbyPage = standby;
+		menu.PanelPage = panel;
+		menu.InventoryPage = inventory;
+		menu.ThemesPage = themes;
+		menu.IAPPage = iap;
+		menu.CreditsPage = credits;
+		menu.OptionsPage = options;
+		menu.HelpPage = help;
+		menu.PhotoShootPage = photoShoot;
 	}
 
 	static MenuPage Page(string name, MenuState id, int slot) {
@@ -332,8 +351,28 @@ public static partial class Levels {
 	#endregion
 
 	#region level 2
+	/// <summary>
+	/// DemoShop with items of the shop, and a menu of the loading page and the demo page, which
+	/// also stands for the Standby page and the Panel.
+	/// </summary>
 	static void DemoTank() {
-		Go("Main Camera", null, 0, 18.5f, -145).AddComponent<Camera>().gameObject.tag = "MainCamera";
+		Tank();
+		ItemPrefabs();
+		DemoShop shop = Go("DemoShop").AddComponent<DemoShop>();
+		shop.ryba = Item(2, "Goldfish", 1, eTypPrzedmiotu.Ryba, "Ryba");
+		shop.piasek = Item(3, "White gravel", 2, eTypPrzedmiotu.Piasek, "Piasek");
+		shop.tla = new[] { Item(30, "Blue backdrop", 20, eTypPrzedmiotu.Tlo, "TloBlue"), Item(31, "Reef backdrop", 200, eTypPrzedmiotu.Tlo, "TloReef") };
+		string[] other = { "Kamien", "Wrak", "Zamek", "ZamekZloty", "RoslinaGreen", "RoslinaRed", "RoslinaTall", "Driftwood", "Zegar" };
+		shop.Other = new Item_Shop[other.Length];
+		for (int i = 0; i != other.Length; i++) shop.Other[i] = Item(100 + i, other[i], 0, eTypPrzedmiotu.WYBIERZMNIE, other[i]);
+
+		Camera gui = GuiCamera();
+		MenuPage loading = LoadingPage(1), demo = Page("DemoPage", MenuState.DemoPage, 2);
+		ButtonAt(demo.gameObject, Buttons.DemoBuyGame, 0, 2);
+		ButtonAt(demo.gameObject, Buttons.DemoTrailer, 0, 0);
+		ButtonAt(demo.gameObject, Buttons.DemoLater, 0, -2);
+		GameMenu menu = NewGameMenu(gui, loading);
+		menu.StandbyPage = menu.PanelPage = demo;
 	}
 	#endregion
 

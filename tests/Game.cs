@@ -23,8 +23,9 @@ public class Game {
 	/// <summary>
 	/// Starts the player, types the commands and reads the PlayerPrefs file it leaves.
 	/// </summary>
-	public Game Run(string commands, bool demo = false) {
+	public Game Run(string commands, bool demo = false, bool iPad = false) {
 		Levels.Demo = demo;
+		Levels.IPad = iPad;
 		Levels.Register();
 		TextWriter console = Console.Out;
 		var output = new StringWriter();

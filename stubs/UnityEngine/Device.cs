@@ -193,27 +193,31 @@ public static partial class Player {
 	}
 	static int Depth(GameObject g) { return g.transform.m_Parent == null ? 0 : 1 + Depth(g.transform.m_Parent.go); }
 
+	/// <summary>
+	/// Each object of that name that a camera shows on screen, or else the first one.
+	/// </summary>
 	static void Inspect(string name) {
-		GameObject g = objects.Where(o => o.activeSelf && o.m_Name == name).OrderBy(o => OnScreen(name) == null).FirstOrDefault();
-		if (g == null) {
-			Console.WriteLine("no " + name);
-			return;
-		}
-		foreach (Component c in g.components) {
-			Console.WriteLine(c.GetType().Name);
-			for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType) {
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-					Console.WriteLine("  " + f.Name + " = " + Value(f.GetValue(c)));
-				foreach (PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-					if (p.CanRead && p.GetIndexParameters().Length == 0) {
-						string v;
-						try {
-							v = Value(p.GetValue(c));
-						} catch (Exception e) {
-							v = "(" + (e.InnerException ?? e).GetType().Name + ")";
+		var all = objects.Where(o => o.activeSelf && o.m_Name == name).ToList();
+		var shown = all.Where(o => ScreenPoint(o, Centre(o)) != null).ToList();
+		if (all.Count == 0) Console.WriteLine("no " + name);
+		foreach (GameObject g in shown.Count > 0 ? shown : all.Take(1)) {
+			Console.WriteLine(g.m_Name + " " + g.transform.position);
+			foreach (Component c in g.components) {
+				Console.WriteLine(c.GetType().Name);
+				for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType) {
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+						Console.WriteLine("  " + f.Name + " = " + Value(f.GetValue(c)));
+					foreach (PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+						if (p.CanRead && p.GetIndexParameters().Length == 0) {
+							string v;
+							try {
+								v = Value(p.GetValue(c));
+							} catch (Exception e) {
+								v = "(" + (e.InnerException ?? e).GetType().Name + ")";
+							}
+							Console.WriteLine("  " + p.Name + " = " + v);
 						}
-						Console.WriteLine("  " + p.Name + " = " + v);
-					}
+				}
 			}
 		}
 	}

@@ -211,7 +211,7 @@ public class WWWForm {
 /// of every address, so that the studio's addresses reach a server on this machine.
 /// </summary>
 public class WWW {
-	internal static string baseUrl = Environment.GetEnvironmentVariable("WWW_BASE_URL");
+	internal static string baseUrl;
 	static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
 	Task<byte[]> task;
 	string failure;

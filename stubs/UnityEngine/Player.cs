@@ -65,6 +65,10 @@ public static partial class Player {
 	public static void Start(string prefsFile = null) {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		foreach (GameObject g in objects) {
+			g.destroyed = true;
+			foreach (Component c in g.components) c.destroyed = true;
+		}
 		objects.Clear();
 		coroutines.Clear();
 		invokes.Clear();
@@ -76,6 +80,7 @@ public static partial class Player {
 		iPhoneInput.m_Orientation = iPhoneOrientation.Portrait;
 		iPhoneSettings.screenOrientation = iPhoneScreenOrientation.Portrait;
 		PlayerPrefs.Load(prefsFile ?? Environment.GetEnvironmentVariable("PLAYER_PREFS") ?? "PlayerPrefs.txt");
+		WWW.baseUrl = Environment.GetEnvironmentVariable("WWW_BASE_URL");
 		Load(0);
 	}
 

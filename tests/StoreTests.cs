@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+public class StoreTests {
+	/// <summary>
+	/// Runs with the store stand-in turned to paid (by test code alone) and the phone online.
+	/// </summary>
+	static Game Paid(Game game, string commands, bool iPad = false, bool paid = true) {
+		FieldInfo payments = typeof(StoreKitBinding).GetField("paymentsAllowed", BindingFlags.NonPublic | BindingFlags.Static);
+		payments.SetValue(null, paid);
+		Environment.SetEnvironmentVariable("WWW_BASE_URL", "http://127.0.0.1:9");
+		try {
+			return game.Run(commands, iPad: iPad);
+		} finally {
+			payments.SetValue(null, false);
+			Environment.SetEnvironmentVariable("WWW_BASE_URL", null);
+		}
+	}
+	/// <summary>
+	/// The demo start, then DemoLater to level 1 in demo mode.
+	/// </summary>
+	const string Later = "wait 3\ntap DemoLater\nwait 4.5\n";
+
+	[Fact]
+	public void DemoTankFillsUpAndItsButtonsLeadOn() {
+		UnityEngine.Random.seed = 4;
+		var g = new Game().Run("wait 2.1\nshow\n" + string.Concat(Enumerable.Repeat("wait 2\nshow\n", 4)) + "tap DemoBuyGame\nwait 0.2\ntap DemoTrailer\nwait 0.2\ntap DemoLater\nwait 3", demo: true);
+		string[] shows = g.Output.Split("> show\n").Skip(1).ToArray();
+		Assert.All(new[] { "Ryba(Clone) (", "Piasek(Clone) (", "Tlo" }, item => Assert.Contains("\n" + item, "\n" + shows[0]));
+		string[] other = { "Wrak", "Zamek", "ZamekZloty", "RoslinaGreen", "RoslinaRed", "RoslinaTall", "Driftwood", "Zegar" };
+		var counts = shows.Select(s => other.Count(o => s.Contains("\n" + o + "(Clone) ("))).ToArray();
+		Assert.Equal(0, counts[0]);
+		Assert.All(counts.Skip(1).Zip(counts), c => Assert.InRange(c.First - c.Second, 0, 1));
+		Assert.InRange(counts.Last(), 1, 3);
+		Assert.Contains("[phone] opens", g.After("tap DemoBuyGame"));
+		Assert.Contains("[phone] web page", g.After("tap DemoTrailer"));
+		Assert.Contains("level 1 loaded", g.After("tap DemoLater"));
+	}
+
+	[Fact]
+	public void DemoLimitsTheShopThePanelAndTheCredits() {
+		var g = new Game("FirstTime", 1, "Points", 4950, "Item|2| Enabled", 1).Run(Later + "show PanelPage\ntap DemoBuyGame\nwait 0.5\ntap Inventory\nwait 1.5\ninspect Status\nshow InventoryPage\ntap 160 144\nwait 1\ntap 160 240\nwait 1\ntap MainPanel\nwait 1\ntap Credits\nwait 1\nshow CreditsPage", demo: true);
+		string panel = g.After("show PanelPage").Split("> tap")[0];
+		Assert.Contains("button DemoBuyGame", panel);
+		Assert.DoesNotContain("button IAPMenu", panel);
+		Assert.DoesNotContain("button ThemesSelector", panel);
+		Assert.DoesNotContain("NextItemPopup", panel);
+		Assert.Contains("[phone] opens", g.After("tap DemoBuyGame"));
+		Assert.Equal(new[] { "0", "1", "0", "0", "2" }, g.After("inspect Status").Split("> show")[0].Split("IconID = ").Skip(1).Select(v => v[0].ToString()).Take(5));
+		Assert.Contains("Item|2| Enabled", string.Join(",", g.Prefs.Keys));
+		Assert.Null(g.Pref("Item|80| Enabled"));
+		Assert.Equal("1", g.Pref("Item|4| Enabled"));
+		Assert.DoesNotContain("NextItemFrame", g.After("show InventoryPage").Split("> tap")[0]);
+		string credits = g.After("show CreditsPage");
+		Assert.Contains("button MoreGames", credits);
+		Assert.DoesNotContain("button Options", credits);
+		Assert.DoesNotContain("button SendEmail", credits);
+		Assert.DoesNotContain("OpenFeint", credits);
+	}
+
+	[Fact]
+	public void InAppPurchaseBehindThePaidStoreAsksForTheSelectedProduct() {
+		string commands = ShopTests.Ready + "tap IAPMenu\nwait 1.5\nshow IAPSelector\nshow BuyButtonText\ndrag 300 288 60 288 1\ndrag 300 288 60 288 1\nwait 1\nshow BuyButtonText\ntap BuyIAP\nwait 1\ninspect GameMenu\nprefs\ntap IAPMenu\nwait 1.5\ntap MainPanel\nwait 1\ninspect GameMenu";
+		var g = Paid(new Game("FirstTime", 1, "Points", 100, "IAP Item_1", 1), commands);
+		Assert.Equal(new[] { "0", "2", "3", "4", "5", "7", "8", "6" }, g.Lines("texture IAPIcon").Select(l => l.Split("IAPIcon")[1].Trim()));
+		Assert.Equal(new[] { "Buy $0.99", "Buy $2.99" }, g.Lines("BuyButtonText (").Select(l => l.Split('"')[1]));
+		Assert.Contains("[phone] wait view \"Please Wait...\"", g.After("tap BuyIAP"));
+		Assert.Contains("[phone] store product request example.studio.aquarium.item0,example.studio.aquarium.item1,", g.After("tap BuyIAP"));
+		Assert.Contains("Buy IAP = example.studio.aquarium.item6\n", g.After("prefs"));
+		Assert.Equal(new[] { "Panel", "Panel" }, g.Lines("menu_state = ").Select(l => l.Split("= ")[1]));
+		var iPad = Paid(new Game("FirstTime", 1, "Points", 100), ShopTests.Ready + "tap IAPMenu\nwait 1.5\ntap BuyIAP\nwait 1", iPad: true);
+		Assert.StartsWith("example.studio.aquarium.hd.item", iPad.Pref("Buy IAP"));
+	}
+
+	[Fact]
+	public void GoToStoreOpensTheStoresAddress() {
+		Assert.Contains("[phone] opens http://", new Game().Run("wait 2.5\nsend GlobalGameDataxx GoToStore").After("send GlobalGameDataxx GoToStore"));
+	}
+
+	[Theory]
+	[InlineData(true, 100, false, true)]
+	[InlineData(false, 100, false, false)]
+	[InlineData(true, 1, false, false)]
+	[InlineData(true, 100, true, false)]
+	public void IAPButtonNeedsTheStorePointsAndSomethingLeftToBuy(bool paid, int points, bool allBought, bool shown) {
+		var prefs = new object[] { "FirstTime", 1, "Points", points }.ToList();
+		if (allBought) foreach (string item in new[] { "Item_0", "Item_1", "Item_2", "Item_3", "Item_4", "Item_5", "Item_7", "Item_8", "Pack01" }) prefs.AddRange(new object[] { "IAP " + item, 1 });
+		var g = Paid(new Game(prefs.ToArray()), "wait 3.5\nshow IAPMenu", paid: paid);
+		Assert.Equal(shown, g.After("show IAPMenu").Contains("button IAPMenu"));
+		Assert.DoesNotContain("button IAPMenu", new Game("FirstTime", 1, "Points", 100).Run("wait 3.5\nshow IAPMenu").After("show IAPMenu"));
+	}
+
+	[Fact]
+	public void IAPSelectionStaysWithinTheListedItems() {
+		var g = Paid(new Game("FirstTime", 1, "Points", 100), ShopTests.Ready + "tap IAPMenu\nwait 1.5\ndrag 40 288 300 288 1\nwait 1\ninspect IAPSelector\ndrag 300 288 10 288 1\ndrag 300 288 10 288 1\ndrag 300 288 10 288 1\nwait 1\ninspect IAPSelector");
+		Assert.Equal(new[] { "0", "-8" }, g.Lines("selected_item = ").Select(l => l.Split("= ")[1]));
+	}
+}
