@@ -48,6 +48,7 @@ public static partial class Levels {
 		Go("iPhoneStuff").AddComponent<iPhoneStuff>();
 		Go("AudioSourceSuspendHack").AddComponent<AudioSourceSuspendHack>();
 		Go("GlobalGameDataxx").AddComponent<GlobalGameDataxx>();
+		Go("DynamicLoader").AddComponent<DynamicLoader>();
 		Shop shop = Go("Shop").AddComponent<Shop>();
 		shop.Inventory = Inventory();
 		shop.Palec = Finger();
@@ -131,7 +132,7 @@ public static partial class Levels {
 		photoCam.enabled = false;
 
 		MenuPage standby = StandbyPage(0), loading = LoadingPage(1), panel = PanelPage(2), inventory = InventoryPage(3, gui), themes = ThemesPage(4, gui), iap = IAPPage(5, gui);
-		MenuPage credits = CreditsPage(6), options = OptionsPage(7), help = HelpPage(8, gui), photoShoot = PhotoShootPage(9);
+		MenuPage credits = CreditsPage(6, gui), options = OptionsPage(7), help = HelpPage(8, gui), photoShoot = PhotoShootPage(9);
 		GameMenu menu = NewGameMenu(gui, loading);
 		menu.PhotoCamera = photoCam;
 		menu.PhotoTexture = new RenderTexture(320, 480, 16) { name = "PhotoTexture" };
@@ -236,8 +237,9 @@ public static partial class Levels {
 			inventory.IkonkiKategori[i] = Icon(button);
 			inventory.IkonkiKategoriNewItem[i] = Icon(Go("NewItem", button, 0, 0.6f));
 		}
-		ButtonAt(g, Buttons.MainPanel, -3, -8.5f);
-		ButtonAt(g, Buttons.ChangeName, 3, -8.5f);
+		// above the list, whose rows past the fifth run on down the page
+		ButtonAt(g, Buttons.MainPanel, -5, 9.3f);
+		ButtonAt(g, Buttons.ChangeName, 5, 9.3f);
 
 		selector.MenuCamera = gui;
 		selector.menu_page = page;
@@ -305,9 +307,14 @@ public static partial class Levels {
 		return page;
 	}
 
-	static MenuPage CreditsPage(int slot) {
+	static MenuPage CreditsPage(int slot, Camera gui) {
 		MenuPage page = Page("CreditsPage", MenuState.Credits, slot);
 		GameObject g = page.gameObject;
+		VerticalScroll roll = Selector<VerticalScroll>(g, "CreditsScroll", 0, 8, 12, 2);
+		roll.MenuCamera = gui;
+		roll.MaxY = 7;
+		roll.AutoScroll = true;
+		roll.Scrolled = Text(roll.gameObject, "CreditsText", "Made by a small studio.\nThanks for playing!", 0, -6).gameObject;
 		CreditsPage credits = g.AddComponent<CreditsPage>();
 		credits.Options = ButtonAt(g, Buttons.Options, -3, 2);
 		credits.SendEmail = ButtonAt(g, Buttons.SendEmail, 3, 2);
@@ -336,7 +343,7 @@ public static partial class Levels {
 		VerticalScroll scroll = Selector<VerticalScroll>(g, "VerticalScroll", 0, 1, 12, 15);
 		scroll.MenuCamera = gui;
 		scroll.MaxY = 10;
-		scroll.Scrolled = Text(scroll.gameObject, "HelpText", "Buy items in the shop with the points your fish earns.\nFeed the fish when it is hungry.\nPick a theme once you have the points.", 0, 0).gameObject;
+		scroll.Scrolled = Text(scroll.gameObject, "HelpText", "Buy items in the shop with the points your fish earns.\nFeed the fish when it is hungry.\nPick a theme once you have the points.", 0, -7).gameObject;
 		ButtonAt(g, Buttons.MainPanel, 0, -8.5f);
 		return page;
 	}

@@ -234,7 +234,10 @@ public class WWW {
 			return new byte[0];
 		}
 	}
-	public bool isDone { get { return task.IsCompleted; } }
+	/// <summary>
+	/// The frames here run faster than the network, so the answer is waited for.
+	/// </summary>
+	public bool isDone { get { return task.Wait(TimeSpan.FromSeconds(20)); } }
 	public string error { get { return isDone ? failure : null; } }
 	public byte[] bytes { get { return isDone ? task.Result : new byte[0]; } }
 	public string text { get { return Encoding.UTF8.GetString(bytes); } }
