@@ -39,7 +39,7 @@ public static partial class Levels {
 		fire.PlayDelay = 2;
 		fire.miganie = 1;
 		fire.NewYearGlow = new Renderer[] { Quad(theme, "Glow", 0, 10).renderer };
-		Clips(theme, Clip("Fajerwerki", 1));
+		Clips(theme, Clip("Fajerwerki", 1)).clip.wrapMode = WrapMode.Loop;
 	}
 
 	/// <summary>
