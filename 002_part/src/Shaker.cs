@@ -24,7 +24,7 @@ public class Shaker : MonoBehaviour {
 		
 		if(Input.acceleration.magnitude>1.8f){
 			
-			bubbles_timer+=0.1f;
+			bubbles_timer+=1f;
 			
 			if(bubbles_timer>4) Bubbles.emit=true;
 			
