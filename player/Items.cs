@@ -111,7 +111,7 @@ public static partial class Levels {
 		love.TextureOff = Tex("TextureOff");
 		love.ParticlesOn = Go("ParticlesOn", stone).AddComponent<ParticleEmitter>();
 
-		GameObject shell = Prefab("Bonus", 25, 7, 25);
+		GameObject shell = Prefab("Bonus", 10, 9, 25);
 		shell.AddComponent<BoxCollider>().size = new Vector3(6, 6, 6);
 		Item_Bonus bonus = shell.AddComponent<Item_Bonus>();
 		bonus.BombelkiBonus = Go("BombelkiBonus", shell).AddComponent<ParticleEmitter>();
@@ -140,6 +140,7 @@ public static partial class Levels {
 		Clips(fish, Clip("wpadanie", 0.5f), Clip("idle", 1), Clip("idle_middle", 1), Clip("idle_full", 1), Clip("swimming", 1), Clip("turnRight20", 0.5f), Clip("turnLeft20", 0.5f));
 		fish.AddComponent<TutorialRyba>();
 		fish.AddComponent<WpadanieRyby>();
+		fish.AddComponent<EyeFollower>().Eye = Go("Eye", fish, 0.5f, 0.5f, 1);
 
 		GameObject body = Go("Body", fish);
 		FishTextureChanger colours = body.AddComponent<FishTextureChanger>();
@@ -186,6 +187,7 @@ public static partial class Levels {
 		g.AddComponent<BoxCollider>().size = new Vector3(8, 8, 8);
 		g.AddComponent<Item_Movable>().root = g;
 		g.AddComponent<ArcadePopup>();
+		if (resource == "Wrak") g.AddComponent<IPadTransform>();
 	}
 
 	static Cyferka Digit(GameObject clock, string name, float x) { return Quad(clock, name, x, 0).AddComponent<Cyferka>(); }

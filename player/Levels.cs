@@ -43,7 +43,7 @@ public static partial class Levels {
 
 	#region level 1
 	static void Aquarium() {
-		Tank();
+		Camera main = Tank();
 		Go("MainLoop").AddComponent<MainLoop>();
 		Go("iPhoneStuff").AddComponent<iPhoneStuff>();
 		Go("AudioSourceSuspendHack").AddComponent<AudioSourceSuspendHack>();
@@ -54,14 +54,14 @@ public static partial class Levels {
 		shop.Palec = Finger();
 		ItemPrefabs();
 		Themes(shop);
-		Menu();
+		Effects(main, Menu().InventoryPage);
 	}
 
 	/// <summary>
 	/// The main camera, the floor and back wall the fish feel with their whiskers (layer 13) and
 	/// the managers the fish need.
 	/// </summary>
-	static void Tank() {
+	static Camera Tank() {
 		GameObject main = Go("Main Camera", null, 0, 18.5f, -145);
 		main.tag = "MainCamera";
 		Camera cam = main.AddComponent<Camera>();
@@ -78,6 +78,7 @@ public static partial class Levels {
 		Go("AkcjeUzytkownika").AddComponent<AkcjeUzytkownika>();
 		Go("FishRegister").AddComponent<FishRegister>();
 		Go("Platform").AddComponent<Platform>().iPad = IPad;
+		return cam;
 	}
 
 	static void Wall(string name, float x, float y, float z, float w, float h, float d) {
@@ -117,7 +118,7 @@ public static partial class Levels {
 	/// <summary>
 	/// The pages, 100 apart on x so that the GUI camera at one page shows none of the others.
 	/// </summary>
-	static void Menu() {
+	static GameMenu Menu() {
 		Camera gui = GuiCamera();
 		GameObject handler = gui.transform.parent.gameObject;
 		PointsPopup popup = Text(handler, "PointsPopup", "+{0} points", 0, 5).gameObject.AddComponent<PointsPopup>();
@@ -147,6 +148,7 @@ public static partial class Levels {
 		menu.OptionsPage = options;
 		menu.HelpPage = help;
 		menu.PhotoShootPage = photoShoot;
+		return menu;
 	}
 
 	static MenuPage Page(string name, MenuState id, int slot) {

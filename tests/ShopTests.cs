@@ -73,7 +73,7 @@ public class ShopTests {
 	[Fact]
 	public void PlantGrowsWithThePointsSinceItWasBought() {
 		var g = new Game("FirstTime", 1, "Points", 200, "Item|41| Enabled", 1, "Item|41| BuyPoints", 100).Run("wait 2.5\ninspect RoslinaGreen(Clone)");
-		Assert.Contains("localScale = (1.0, 2.0, 1.0)", g.After("inspect RoslinaGreen(Clone)"));
+		Assert.Contains("localScale = (1, 2, 1)", g.After("inspect RoslinaGreen(Clone)"));
 	}
 
 	[Fact]

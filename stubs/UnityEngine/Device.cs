@@ -140,10 +140,10 @@ public static partial class Player {
 		if (menu != null && !g.components.Any(c => Methods(c.GetType(), method).Length > 0)) method = menu.Name;
 		object arg = null;
 		if (w.Length > 3) {
-			int i;
-			float f;
-			bool b;
-			arg = int.TryParse(w[3], out i) ? i : float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : bool.TryParse(w[3], out b) ? (object)b : w[3];
+			// typed as the method's parameter, as the editor would pass it
+			MethodInfo target = g.components.SelectMany(c => Methods(c.GetType(), method)).FirstOrDefault(m => m.GetParameters().Length == 1);
+			Type type = target != null ? target.GetParameters()[0].ParameterType : typeof(string);
+			arg = type.IsEnum ? Enum.Parse(type, w[3]) : Convert.ChangeType(w[3], type, CultureInfo.InvariantCulture);
 		}
 		g.SendMessage(method, arg);
 	}
@@ -170,6 +170,10 @@ public static partial class Player {
 	}
 
 	static void Show(string name) {
+		if (name == null)
+			Console.WriteLine("screen " + Screen.width + " x " + Screen.height + " " + iPhoneSettings.screenOrientation + ", phone " + iPhoneInput.orientation
+				+ ", screen can darken " + iPhoneSettings.screenCanDarken + ", keyboard turns " + (iPhoneKeyboard.autorotateToPortrait || iPhoneKeyboard.autorotateToPortraitUpsideDown || iPhoneKeyboard.autorotateToLandscapeLeft || iPhoneKeyboard.autorotateToLandscapeRight)
+				+ string.Concat(Shader.globals.Select(v => ", " + v.Key + " " + v.Value)));
 		var roots = objects.Where(o => o.activeSelf && (name == null ? o.transform.m_Parent == null : o.m_Name == name)).ToList();
 		foreach (GameObject root in roots) {
 			var all = new List<GameObject>();
@@ -222,6 +226,8 @@ public static partial class Player {
 		}
 	}
 	static string Value(object v) {
+		if (v is Vector3) return ((Vector3)v).ToString("0.###");
+		if (v is Vector2) return ((Vector2)v).ToString("0.###");
 		if (v is Object) return (Object)v ? ((Object)v).name : "null";
 		if (v is string) return "\"" + ((string)v).Replace("\n", "\\n") + "\"";
 		if (v is IEnumerable) return "[" + string.Join(", ", ((IEnumerable)v).Cast<object>().Select(Value)) + "]";

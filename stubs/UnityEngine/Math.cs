@@ -17,7 +17,8 @@ public struct Vector2 {
 	public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 	public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 	public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-	public override string ToString() { return "(" + Mathf.F(x) + ", " + Mathf.F(y) + ")"; }
+	public override string ToString() { return ToString("F1"); }
+	public string ToString(string format) { return "(" + Mathf.F(x, format) + ", " + Mathf.F(y, format) + ")"; }
 }
 
 public struct Vector3 {
@@ -51,7 +52,8 @@ public struct Vector3 {
 	public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 	public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 	public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-	public override string ToString() { return "(" + Mathf.F(x) + ", " + Mathf.F(y) + ", " + Mathf.F(z) + ")"; }
+	public override string ToString() { return ToString("F1"); }
+	public string ToString(string format) { return "(" + Mathf.F(x, format) + ", " + Mathf.F(y, format) + ", " + Mathf.F(z, format) + ")"; }
 }
 
 public struct Vector4 {
