@@ -212,7 +212,6 @@ public class Material : Object {
 	public void SetColor(string propertyName, Color color) { values[propertyName] = color; }
 	public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName); }
 	public void SetTexture(string propertyName, Texture texture) { values[propertyName] = texture; }
-	public Vector2 GetTextureOffset(string propertyName) { return Get<Vector2>(propertyName + " offset"); }
 	public void SetTextureOffset(string propertyName, Vector2 offset) { values[propertyName + " offset"] = offset; }
 	public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 	/// <summary>
@@ -224,11 +223,8 @@ public class Material : Object {
 			if (v.Key == "_Color" || v.Key.EndsWith(" offset")) d += " " + v.Key + " " + v.Value;
 		return d;
 	}
-	public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-	public Vector2 mainTextureScale {
-		get { return values.ContainsKey("_MainTex scale") ? Get<Vector2>("_MainTex scale") : new Vector2(1, 1); }
-		set { values["_MainTex scale"] = value; }
-	}
+	public Vector2 mainTextureOffset { set { SetTextureOffset("_MainTex", value); } }
+	public Vector2 mainTextureScale { set { values["_MainTex scale"] = value; } }
 }
 
 public class Mesh : Object {
@@ -264,7 +260,7 @@ public class MeshFilter : Component {
 	public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
 }
 
-public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, ARGB32 = 5 }
+public enum TextureFormat { ARGB32 = 5 }
 
 public class Texture : Object {
 	public int width, height;
@@ -360,7 +356,7 @@ public class AudioSource : Behaviour {
 	}
 }
 
-public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+public enum WrapMode { Default = 0, Loop = 2, ClampForever = 8 }
 public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 public class AnimationEvent {
@@ -384,7 +380,6 @@ public class AnimationState {
 	public bool enabled;
 	public WrapMode wrapMode;
 	public AnimationBlendMode blendMode;
-	public float length { get { return clip.length; } }
 	public float normalizedTime {
 		get { return clip.length > 0 ? time / clip.length : 0; }
 		set { time = value * clip.length; }
@@ -397,7 +392,6 @@ public class Animation : Behaviour {
 	/// </summary>
 	public AnimationClip clip;
 	public AnimationClip[] clips = new AnimationClip[0];
-	public string[] clipNames = new string[0];
 	public bool playAutomatically = true;
 	[NonSerialized] List<AnimationState> states;
 
@@ -407,18 +401,13 @@ public class Animation : Behaviour {
 		get {
 			if (states == null) {
 				states = new List<AnimationState>();
-				for (int i = 0; i != clips.Length; i++) states.Add(new AnimationState { name = i < clipNames.Length ? clipNames[i] : clips[i].name, clip = clips[i], wrapMode = clips[i].wrapMode });
+				foreach (AnimationClip c in clips) states.Add(new AnimationState { name = c.name, clip = c, wrapMode = c.wrapMode });
 			}
 			return states;
 		}
 	}
 	public AnimationState this[string name] { get { return States.FirstOrDefault(s => s.name == name); } }
 
-	public void AddClip(AnimationClip clip, string newName) {
-		clipNames = clips.Select((c, i) => i < clipNames.Length ? clipNames[i] : c.name).Concat(new[] { newName }).ToArray();
-		clips = clips.Concat(new[] { clip }).ToArray();
-		States.Add(new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode });
-	}
 	public bool Play() { return clip && Play(clip.name); }
 	/// <summary>
 	/// Stops the other states of the same layer; a state that already plays goes on without

@@ -135,8 +135,6 @@ public sealed class GameObject : Object {
 			Debug.LogError("SendMessage " + methodName + " has no receiver!");
 	}
 
-	public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-	public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 	public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 	public void BroadcastMessage(string methodName, object value, SendMessageOptions options) {
 		var all = new List<GameObject>();
@@ -154,7 +152,6 @@ public class Component : Object {
 	[NonSerialized] internal GameObject go;
 	public GameObject gameObject { get { return go; } }
 	public Transform transform { get { return go.transform; } }
-	public string tag { get { return go.tag; } }
 	public Renderer renderer { get { return go.renderer; } }
 	public Collider collider { get { return go.collider; } }
 	public Animation animation { get { return go.animation; } }
@@ -162,14 +159,11 @@ public class Component : Object {
 	public Component GetComponent(Type type) { return go.GetComponent(type); }
 	public Component GetComponent(string type) { return go.GetComponent(type); }
 	public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-	public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 	public void SendMessage(string methodName) { go.SendMessage(methodName); }
 	public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 	public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
 	public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-	public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
 	public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
-	public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
 }
 
 public class Behaviour : Component {
@@ -203,7 +197,7 @@ public class MonoBehaviour : Behaviour {
 	}
 }
 
-public class Transform : Component, IEnumerable {
+public class Transform : Component {
 	public Vector3 localPosition;
 	public Quaternion localRotation = Quaternion.identity;
 	public Vector3 localScale = Vector3.one;
@@ -257,7 +251,6 @@ public class Transform : Component, IEnumerable {
 	public int childCount { get { return children.Count; } }
 	public int GetChildCount() { return children.Count; }
 	public Transform GetChild(int index) { return children[index]; }
-	public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 }
 
 public class YieldInstruction { }

@@ -57,10 +57,10 @@ public static class Input {
 	public static Vector3 acceleration { get { return accel; } }
 }
 
-public enum iPhoneOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+public enum iPhoneOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
 public enum iPhoneScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
-public enum iPhoneNetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaWiFiNetwork }
-public enum iPhoneKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+public enum iPhoneNetworkReachability { NotReachable, ReachableViaWiFiNetwork = 2 }
+public enum iPhoneKeyboardType { Default }
 
 public static class iPhoneInput {
 	internal static iPhoneOrientation m_Orientation = iPhoneOrientation.Portrait;
@@ -239,8 +239,7 @@ public class WWW {
 	/// </summary>
 	public bool isDone { get { return task.Wait(TimeSpan.FromSeconds(20)); } }
 	public string error { get { return isDone ? failure : null; } }
-	public byte[] bytes { get { return isDone ? task.Result : new byte[0]; } }
-	public string text { get { return Encoding.UTF8.GetString(bytes); } }
+	public string text { get { return isDone ? Encoding.UTF8.GetString(task.Result) : ""; } }
 	public AssetBundle assetBundle { get { return isDone && failure == null ? new AssetBundle(text) : null; } }
 }
 
