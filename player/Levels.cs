@@ -138,7 +138,7 @@ public static partial class Levels {
 		menu.PhotoCamera = photoCam;
 		menu.PhotoTexture = new RenderTexture(320, 480, 16) { name = "PhotoTexture" };
 		menu.MailTopic = "A photo of my aquarium";
-		menu.MailText1 = new TextAsset("Look at my fish: {0}");
+		menu.MailText1 = new TextAsset("Look at my fish: {0}") { name = "MailText1" };
 		menu.StandbyPage = standby;
 		menu.PanelPage = panel;
 		menu.InventoryPage = inventory;
@@ -312,11 +312,7 @@ public static partial class Levels {
 	static MenuPage CreditsPage(int slot, Camera gui) {
 		MenuPage page = Page("CreditsPage", MenuState.Credits, slot);
 		GameObject g = page.gameObject;
-		VerticalScroll roll = Selector<VerticalScroll>(g, "CreditsScroll", 0, 8, 12, 2);
-		roll.MenuCamera = gui;
-		roll.MaxY = 7;
-		roll.AutoScroll = true;
-		roll.Scrolled = Text(roll.gameObject, "CreditsText", "Made by a small studio.\nThanks for playing!", 0, -6).gameObject;
+		Scroll(g, gui, "CreditsScroll", 8, 2, 7, "CreditsText", "Made by a small studio.\nThanks for playing!", -6).AutoScroll = true;
 		CreditsPage credits = g.AddComponent<CreditsPage>();
 		credits.Options = ButtonAt(g, Buttons.Options, -3, 2);
 		credits.SendEmail = ButtonAt(g, Buttons.SendEmail, 3, 2);
@@ -342,10 +338,7 @@ public static partial class Levels {
 	static MenuPage HelpPage(int slot, Camera gui) {
 		MenuPage page = Page("HelpPage", MenuState.Help, slot);
 		GameObject g = page.gameObject;
-		VerticalScroll scroll = Selector<VerticalScroll>(g, "VerticalScroll", 0, 1, 12, 15);
-		scroll.MenuCamera = gui;
-		scroll.MaxY = 10;
-		scroll.Scrolled = Text(scroll.gameObject, "HelpText", "Buy items in the shop with the points your fish earns.\nFeed the fish when it is hungry.\nPick a theme once you have the points.", 0, -7).gameObject;
+		Scroll(g, gui, "VerticalScroll", 1, 15, 10, "HelpText", "Buy items in the shop with the points your fish earns.\nFeed the fish when it is hungry.\nPick a theme once you have the points.", -7);
 		ButtonAt(g, Buttons.MainPanel, 0, -8.5f);
 		return page;
 	}
@@ -441,6 +434,18 @@ public static partial class Levels {
 		GameObject g = Go(name, page, x, y);
 		g.AddComponent<BoxCollider>().size = new Vector3(w, h, 1);
 		return g.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A text that a drag on the scroll's collider moves up and down within 0 and maxY, from
+	/// textY below the scroll, so that it stays on screen all the way.
+	/// </summary>
+	static VerticalScroll Scroll(GameObject page, Camera gui, string name, float y, float h, float maxY, string text, string words, float textY) {
+		VerticalScroll scroll = Selector<VerticalScroll>(page, name, 0, y, 12, h);
+		scroll.MenuCamera = gui;
+		scroll.MaxY = maxY;
+		scroll.Scrolled = Text(scroll.gameObject, text, words, 0, textY).gameObject;
+		return scroll;
 	}
 
 	/// <summary>
