@@ -53,11 +53,8 @@ public class StoreTests {
 		Assert.Null(g.Pref("Item|80| Enabled"));
 		Assert.Equal("1", g.Pref("Item|4| Enabled"));
 		Assert.DoesNotContain("NextItemFrame", g.After("show InventoryPage").Split("> tap")[0]);
-		string credits = g.After("show CreditsPage");
-		Assert.Contains("button MoreGames", credits);
-		Assert.DoesNotContain("button Options", credits);
-		Assert.DoesNotContain("button SendEmail", credits);
-		Assert.DoesNotContain("OpenFeint", credits);
+		var shown = g.After("show CreditsPage").Split('\n').Where(l => l.StartsWith("  ")).Select(l => l.Trim().Split(' ')[0]);
+		Assert.Equal(new[] { "CreditsScroll", "CreditsText", "MoreGames", "Help", "OnlineHelp", "MainPanel" }, shown);
 	}
 
 	[Fact]

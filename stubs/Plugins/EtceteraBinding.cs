@@ -5,8 +5,8 @@
 using System;
 
 public class EtceteraBinding {
-	public static void askForReview(int launchesUntilPrompt, int hoursUntilPrompt, string title, string message, string iTunesUrl) {
-		Console.WriteLine("[phone] review request \"" + title + "\": " + message + " (" + iTunesUrl + ")");
+	public static void askForReview(int launchesUntilPrompt, int hoursUntilPrompt, string title, string message, string reviewUrl) {
+		Console.WriteLine("[phone] review request \"" + title + "\": " + message + " (" + reviewUrl + ")");
 	}
 	public static void showWebPage(string url) {
 		Console.WriteLine("[phone] web page " + url);

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the phone plugin of the app store. The store is the phone's and is not here: it
+ * Stand-in for the phone plugin of the store. The store is the phone's and is not here: it
  * answers that no payment can be made, and a product request prints one line.
  */
 using System;
