@@ -90,6 +90,7 @@ public static partial class Levels {
 		Zegar zegar = clock.AddComponent<Zegar>();
 		Clips(clock, Clip("Wjazd", 0.5f));
 		clock.AddComponent<GuiClock>();
+		clock.AddComponent<ArcadePopup>();
 		zegar.H1 = Digit(clock, "H1", -3);
 		zegar.H2 = Digit(clock, "H2", -1.5f);
 		zegar.K = Digit(clock, "K", 0);

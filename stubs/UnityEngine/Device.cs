@@ -190,6 +190,8 @@ public static partial class Player {
 					if (c is ParticleEmitter) line += (((ParticleEmitter)c).emit ? " emitting" : "") + " emitted " + ((ParticleEmitter)c).emitted;
 					if (c is AudioSource) line += " audio " + (((AudioSource)c).isPlaying ? "playing" : "stopped") + (((AudioSource)c).mute ? " muted" : "");
 					if (c is Renderer && ((Renderer)c).sharedMaterial) line += ((Renderer)c).sharedMaterial.Describe();
+					if (c is MeshFilter && ((MeshFilter)c).sharedMesh && ((MeshFilter)c).sharedMesh.colors.Length > 0)
+						line += " alpha " + Mathf.F(((MeshFilter)c).sharedMesh.colors[0].a, "F2");
 				}
 				Console.WriteLine(new string(' ', 2 * (Depth(g) - Depth(root))) + line);
 			}
