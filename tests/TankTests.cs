@@ -141,7 +141,7 @@ public class TankTests {
 	}
 
 	[Fact]
-	public void FingerHoversAfterTwentyFiveHeldFramesUntilLetGo() {
+	public void FingerHoversAndGlowsAfterTwentyFiveHeldFramesUntilLetGo() {
 		Tank().Run(ShopTests.Ready);
 		for (int i = 0; i != 25; i++) {
 			Player.Touch(new Vector2(160, 300));
@@ -151,9 +151,11 @@ public class TankTests {
 		Player.Touch(new Vector2(160, 300));
 		Player.Frame();
 		Assert.Equal(1, Palec.instance.state);
+		Assert.True(Palec.instance.GetComponent<ParticleEmitter>().emit);
 		Player.Touch();
 		Player.Frame();
 		Assert.Equal(0, Palec.instance.state);
+		Assert.False(Palec.instance.GetComponent<ParticleEmitter>().emit);
 	}
 
 	[Fact]
