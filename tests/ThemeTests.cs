@@ -75,7 +75,7 @@ public class ThemeTests {
 		Assert.Contains("texture Zombie", new Game(Owned("Selected Theme", 5)).Run("wait 3\nshow Body").After("show Body"));
 		Assert.Contains("enabled = True", new Game(Owned("Selected Theme", 7)).Run("wait 3.5\ninspect Glitter").After("inspect Glitter"));
 
-		var military = new Game(Owned("Selected Theme", 8, "Camera Type", 1)).Run("wait 5\nshow Water\nshow Body\ntap 160 385\ntap 160 385\nshow Bomb(Clone)\nwait 3.5\nshow Bomb(Clone)\nwait 4\nshow Bomb(Clone)\ntap 160 226\nwait 0.3\nshow Torpedo(Clone)");
+		var military = new Game(Owned("Selected Theme", 8, "Camera Type", 1)).Run("wait 5\nshow Water\nshow Body\ntap 160 385\ntap 160 385\nshow Bomb(Clone)\nwait 4\nshow Bomb(Clone)\nwait 4.5\nshow Bomb(Clone)\ntap 160 226\nwait 0.3\nshow Torpedo(Clone)");
 		Assert.Contains("_Color RGBA", military.After("show Water"));
 		Assert.Contains("texture Military", military.After("show Body"));
 		string[] bombs = military.Output.Split("> show Bomb(Clone)");
