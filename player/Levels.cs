@@ -338,7 +338,12 @@ public static partial class Levels {
 	static MenuPage HelpPage(int slot, Camera gui) {
 		MenuPage page = Page("HelpPage", MenuState.Help, slot);
 		GameObject g = page.gameObject;
-		Scroll(g, gui, "VerticalScroll", 1, 15, 10, "HelpText", "Buy items in the shop with the points your fish earns.\nFeed the fish when it is hungry.\nPick a theme once you have the points.", -7);
+		// 25 lines from the top of the 15 high scroll: scrolled up by MaxY, its last line is at the bottom
+		Scroll(g, gui, "VerticalScroll", 1, 15, 10, "HelpText", "Your fish earns points all the time,\neven while the game is closed, but\na hungry fish earns only half.\n\n"
+			+ "Open the shop and buy items with\nyour points. Tap an item you own\nto sell it. A blinking mark tells\nyou that a new item is in the shop.\n\n"
+			+ "Tap the food button, then tap the\nwater to drop food for your fish.\nFeed it when it is hungry, or it\ngrows grumpy and then sad.\n\n"
+			+ "Tap the glass and your fish comes\nto see who is there; tap it many\ntimes and it hides. Hold your\nfinger on the glass and the fish\nfollows it around the tank.\n\n"
+			+ "Tap the move button, then drag an\nitem to put it where you like.\n\nPick a theme on the themes page\nonce you have enough points.", 7.5f);
 		ButtonAt(g, Buttons.MainPanel, 0, -8.5f);
 		return page;
 	}
@@ -437,8 +442,8 @@ public static partial class Levels {
 	}
 
 	/// <summary>
-	/// A text that a drag on the scroll's collider moves up and down within 0 and maxY, from
-	/// textY below the scroll, so that it stays on screen all the way.
+	/// A text, its lines running down from textY on the scroll, that a drag on the scroll's
+	/// collider moves up and down within 0 and maxY.
 	/// </summary>
 	static VerticalScroll Scroll(GameObject page, Camera gui, string name, float y, float h, float maxY, string text, string words, float textY) {
 		VerticalScroll scroll = Selector<VerticalScroll>(page, name, 0, y, 12, h);

@@ -28,7 +28,9 @@ public static partial class Levels {
 		ColorMixer_Colors colors = water.AddComponent<ColorMixer_Colors>();
 		colors.ColorMixer = new[] { new Color(0.6f, 0.8f, 1), new Color(1, 0.7f, 0.8f), new Color(0.7f, 1, 0.7f) };
 		colors.ColorMixerSpeed = 0.5f;
-		Go("GlitterControl", null, 0, 30, 40).AddComponent<GlitterControl>().emitter = Go("Glitter", null, 0, 30, 40).AddComponent<ParticleEmitter>();
+		ParticleEmitter glitter = Go("Glitter", null, 0, 30, 40).AddComponent<ParticleEmitter>();
+		glitter.emit = true;
+		Go("GlitterControl", null, 0, 30, 40).AddComponent<GlitterControl>().emitter = glitter;
 	}
 
 	static void FireWorks(GameObject theme) {

@@ -20,6 +20,7 @@ public class DeviceTests {
 		Assert.True(X(g, "Wrak(Clone)", 3) > 14);
 		var iPad = new Game("FirstTime", 1).Run("wait 3\norient landscape\nwait 0.5\ninspect Platform", iPad: true);
 		Assert.Contains("device = iPadLandscape", iPad.Output);
+		Assert.Contains("screen 320 x 480 Portrait, phone LandscapeLeft", new Game().Run("orient landscape\nwait 0.1\nshow").Output);
 	}
 
 	[Fact]

@@ -14,6 +14,7 @@ public class PointsTests {
 
 	[Fact]
 	public void PointsGrowWithTheMinutesAwayAndShowInThePopup() {
+		DateTime before = DateTime.Now;
 		var g = new Game(Back(255, "Points", 40, "Status glod", 100, "Statistics_DayVisits", 1)).Run("wait 2.1\nprefs\nwait 1\nshow PointsPopup");
 		string prefs = g.After("prefs");
 		int minutes = int.Parse(g.Pref("MinutOdWlaczenia"));
@@ -21,7 +22,7 @@ public class PointsTests {
 		Assert.Contains("Points = 65\n", prefs);
 		Assert.Contains("Status glod = " + (100 + minutes) + "\n", prefs);
 		Assert.Contains("Statistics_DayVisits = 2\n", prefs);
-		Assert.Contains("Data Minute = " + DateTime.Now.Minute + "\n", prefs);
+		Assert.Contains(new[] { before, DateTime.Now }, t => prefs.Contains("Data Minute = " + t.Minute + "\n"));
 		Assert.Contains("text \"+25 points\" emitted 1", g.After("show PointsPopup"));
 		Assert.Equal("0", g.Pref("Popup"));
 	}
@@ -33,9 +34,10 @@ public class PointsTests {
 	[InlineData(105, 7200, 184)]
 	[InlineData(-100, 0, 40)]
 	public void UpdatePunktyCountsTheMinutesByTheMood(int minutes, int glod, int points) {
+		DateTime before = DateTime.Now;
 		var g = new Game(Back(minutes, "Points", 40, "Status glod", glod)).Run("wait 2.1");
 		Assert.Equal(points.ToString(), g.Pref("Points"));
-		Assert.Equal(minutes == 5 ? DateTime.Now.AddMinutes(-5).Minute : DateTime.Now.Minute, int.Parse(g.Pref("Data Minute")));
+		Assert.Contains(new[] { before, DateTime.Now }, t => (minutes == 5 ? t.AddMinutes(-5) : t).Minute.ToString() == g.Pref("Data Minute"));
 	}
 
 	[Fact]

@@ -78,9 +78,9 @@ public class ShopTests {
 
 	[Fact]
 	public void ClockShowsTheTimeAndTheGuiClockWhileOwned() {
-		int hour = DateTime.Now.Hour;
+		DateTime before = DateTime.Now;
 		var g = new Game("FirstTime", 1, "Points", 100, "Item|70| Enabled", 1, "Clock Type", 1).Run(Ready + "inspect H2\nprefs\n" + Buy("KategoriaZegary", 0) + "prefs");
-		Assert.Contains("cyferka = " + hour % 10 + "\n", g.After("inspect H2"));
+		Assert.Contains(new[] { before, DateTime.Now }, t => g.After("inspect H2").Contains("cyferka = " + t.Hour % 10 + "\n"));
 		Assert.Contains("GUIClock = 1", g.Output.Split("> prefs")[1]);
 		Assert.Equal("0", g.Pref("GUIClock"));
 	}

@@ -29,6 +29,7 @@ public class StudioTests {
 
 	[Fact]
 	public void OptionsFlipTheClockTheSoundAndTheCamera() {
+		DateTime before = DateTime.Now;
 		var g = new Game("FirstTime", 1, "Points", 100, "Item|70| Enabled", 1, "Item|71| Enabled", 1, "Clock Type", 0, "Camera Type", 0)
 			.Run(ShopTests.Ready + Credits + "tap Options\nwait 1\nshow OptionsPage\ntap OptionClock\ntap OptionSound\ntap OptionCamera\nwait 0.5\nshow OptionsPage\nshow Babelki(Clone)\ninspect H1\ntap OptionCamera\nwait 0.5\nshow CameraText\ntap MainPanel\nwait 1\ninspect GameMenu");
 		string[] pages = g.Output.Split("> show OptionsPage");
@@ -39,7 +40,7 @@ public class StudioTests {
 		Assert.Contains("\"OFF\"", pages[2]);
 		Assert.Contains("\"Static\"", pages[2]);
 		Assert.Contains("audio playing muted", g.After("show Babelki(Clone)"));
-		Assert.Contains("cyferka = " + DateTime.Now.Hour / 10 + "\n", g.After("inspect H1"));
+		Assert.Contains(new[] { before, DateTime.Now }, t => g.After("inspect H1").Contains("cyferka = " + t.Hour / 10 + "\n"));
 		Assert.Contains("\"Follow\"", g.After("show CameraText"));
 		Assert.Equal(new[] { "1", "1", "0" }, new[] { g.Pref("Clock Type"), g.Pref("Bubbles Sound"), g.Pref("Camera Type") });
 		Assert.Contains("menu_state = Credits", g.After("inspect GameMenu"));
@@ -47,20 +48,21 @@ public class StudioTests {
 
 	[Fact]
 	public void CreditsShowTheWebPagesAndHelpScrollsWithinItsBounds() {
-		var g = new Game("FirstTime", 1).Run(ShopTests.Ready + Credits + "show CreditsText\nwait 1\nshow CreditsText\ntap MoreGames\ntap OnlineHelp\ntap Help\nwait 1\nshow HelpText\ndrag 160 200 160 300 1\nwait 1\nshow HelpText\ndrag 160 200 160 700 1\nwait 1\nshow HelpText\ndrag 160 400 160 100 1\nwait 1\nshow HelpText\ntap MainPanel\nwait 1\ninspect GameMenu\ntap MainPanel\nwait 1\ninspect GameMenu");
+		var g = new Game("FirstTime", 1).Run(ShopTests.Ready + Credits + "show CreditsText\nwait 1\nshow CreditsText\ntap MoreGames\ntap OnlineHelp\ntap Help\nwait 1\nshow HelpText\ndrag 160 400 160 250 1\nwait 1\nshow HelpText\ndrag 160 200 160 300 1\nwait 1\nshow HelpText\ndrag 160 200 160 700 1\nwait 1\nshow HelpText\ndrag 160 400 160 100 1\nwait 1\nshow HelpText\ntap MainPanel\nwait 1\ninspect GameMenu\ntap MainPanel\nwait 1\ninspect GameMenu");
 		var credits = g.Lines("CreditsText (").Select(l => l.Split(", ")[1]).ToArray();
 		Assert.NotEqual(credits[0], credits[1]);
 		Assert.Equal(2, g.Lines("[phone] web page").Length);
-		Assert.Equal(new[] { "994.0", "998.2", "1004.0", "994.0" }, g.Lines("HelpText (").Select(l => l.Split(", ")[1]));
+		Assert.Equal(new[] { "1008.5", "1008.5", "1012.7", "1018.5", "1008.5" }, g.Lines("HelpText (").Select(l => l.Split(", ")[1]));
 		Assert.Equal(new[] { "Credits", "Panel" }, g.Lines("menu_state = ").Select(l => l.Split("= ")[1]));
 	}
 
 	[Fact]
 	public void PhotoIsUploadedToTheStudioAndSentByMail() {
 		string folder = Folder();
+		DateTime before = DateTime.Now;
 		var g = Online(new Game("FirstTime", 1), ShopTests.Ready + Credits + "tap SendEmail\nwait 1\ninspect PhotoCamera\ntap MakePhoto\nwait 1\ninspect PhotoCamera\ninspect GameMenu", folder);
 		string path = g.Lines("[phone] mail composer")[0].Split("Look at my fish: ")[1].TrimEnd('"');
-		Assert.StartsWith(DateTime.Now.ToString("ddMMyyyy") + "/", path);
+		Assert.Contains(new[] { before, DateTime.Now }, t => path.StartsWith(t.ToString("ddMMyyyy") + "/"));
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(Path.Combine(folder, path)).Take(4));
 		Assert.Contains("subject \"A photo of my aquarium\"", g.Output);
 		Assert.Equal(new[] { "True", "False" }, g.Output.Split("> inspect PhotoCamera").Skip(1).Select(s => s.Split("enabled = ")[1].Split('\n')[0]));

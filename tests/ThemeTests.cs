@@ -69,11 +69,11 @@ public class ThemeTests {
 
 	[Fact]
 	public void ThemesTintTheWaterDressTheFishAndBringTheirOwnPlay() {
-		var plain = new Game(Owned("Points", 100)).Run("wait 3\ninspect Water\ninspect Glitter");
+		var plain = new Game(Owned("Points", 100)).Run("wait 3\ninspect Water\nshow Glitter");
 		Assert.Contains("ColorMixer\n  enabled = False", plain.After("inspect Water"));
-		Assert.Contains("enabled = False", plain.After("inspect Glitter"));
+		Assert.DoesNotContain("emitting", plain.After("show Glitter"));
 		Assert.Contains("texture Zombie", new Game(Owned("Selected Theme", 5)).Run("wait 3\nshow Body").After("show Body"));
-		Assert.Contains("enabled = True", new Game(Owned("Selected Theme", 7)).Run("wait 3.5\ninspect Glitter").After("inspect Glitter"));
+		Assert.Contains("Glitter (0.0, 30.0, 40.0) emitting", new Game(Owned("Selected Theme", 7)).Run("wait 3.5\nshow Glitter").After("show Glitter"));
 
 		var military = new Game(Owned("Selected Theme", 8, "Camera Type", 1)).Run("wait 5\nshow Water\nshow Body\ntap 160 385\ntap 160 385\nshow Bomb(Clone)\nwait 4\nshow Bomb(Clone)\nwait 4.5\nshow Bomb(Clone)\ntap 160 226\nwait 0.3\nshow Torpedo(Clone)");
 		Assert.Contains("_Color RGBA", military.After("show Water"));

@@ -183,9 +183,16 @@ public class Renderer : Behaviour {
 	}
 	public Material material { get { return materials.FirstOrDefault(); } }
 	/// <summary>
-	/// Seen by an enabled camera that renders this layer, with its position on screen.
+	/// Seen by an enabled camera that renders this layer: some point of its bounds on screen. A
+	/// TextMesh's bounds run down from its position, one unit a line, as with the upper anchor.
 	/// </summary>
-	public bool isVisible { get { return enabled && gameObject.activeSelf && Player.ScreenPoint(gameObject, transform.position) != null; } }
+	public bool isVisible {
+		get {
+			TextMesh text = GetComponent<TextMesh>();
+			int lines = text ? text.text.Split('\n').Length : 0;
+			return enabled && gameObject.activeSelf && Player.ScreenPoint(gameObject, Enumerable.Range(0, 2 * lines + 1).Select(i => transform.TransformPoint(new Vector3(0, -i / 2f, 0))).ToArray()) != null;
+		}
+	}
 }
 
 public class MeshRenderer : Renderer { }

@@ -23,7 +23,7 @@ public static partial class Player {
 		string line;
 		while ((line = input.ReadLine()) != null) {
 			line = line.Trim();
-			if (line == "" || line.StartsWith("#")) continue;
+			if (line == "") continue;
 			Console.WriteLine("> " + line);
 			string[] w = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
 			string rest = w.Length > 1 ? line.Substring(w[0].Length).Trim().Trim('"') : null;
@@ -72,7 +72,6 @@ public static partial class Player {
 			break;
 		case "orient":
 			iPhoneInput.m_Orientation = w[1] == "landscape" ? iPhoneOrientation.LandscapeLeft : iPhoneOrientation.Portrait;
-			Screen.Turn(w[1] == "landscape");
 			break;
 		case "type":
 			if (iPhoneKeyboard.current == null) Console.WriteLine("no keyboard is open");
@@ -150,13 +149,16 @@ public static partial class Player {
 
 	#region what the screen and the editor show
 	/// <summary>
-	/// Where an enabled camera that renders the object's layer shows that point on screen.
+	/// Where an enabled camera that renders the object's layer shows the first of those points
+	/// that it shows on screen.
 	/// </summary>
-	internal static Vector3? ScreenPoint(GameObject g, Vector3 world) {
+	internal static Vector3? ScreenPoint(GameObject g, params Vector3[] world) {
 		foreach (Camera cam in objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Camera>()).ToList()) {
 			if (!cam.enabled || (cam.cullingMask & 1 << g.layer) == 0) continue;
-			Vector3 p = cam.WorldToScreenPoint(world);
-			if (p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) return p;
+			foreach (Vector3 w in world) {
+				Vector3 p = cam.WorldToScreenPoint(w);
+				if (p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) return p;
+			}
 		}
 		return null;
 	}
@@ -187,7 +189,7 @@ public static partial class Player {
 					if (c is TextMesh) line += " text \"" + ((TextMesh)c).text.Replace("\n", "\\n") + "\"";
 					if (id != null) line += " button " + id.GetValue(c);
 					if (c is Animation && ((Animation)c).isPlaying) line += " playing " + ((Animation)c).playing;
-					if (c is ParticleEmitter) line += (((ParticleEmitter)c).emit ? " emitting" : "") + " emitted " + ((ParticleEmitter)c).emitted;
+					if (c is ParticleEmitter) line += (((ParticleEmitter)c).emit && ((ParticleEmitter)c).enabled ? " emitting" : "") + " emitted " + ((ParticleEmitter)c).emitted;
 					if (c is AudioSource) line += " audio " + (((AudioSource)c).isPlaying ? "playing" : "stopped") + (((AudioSource)c).mute ? " muted" : "");
 					if (c is Renderer && ((Renderer)c).sharedMaterial) line += ((Renderer)c).sharedMaterial.Describe();
 					if (c is MeshFilter && ((MeshFilter)c).sharedMesh && ((MeshFilter)c).sharedMesh.colors.Length > 0)
