@@ -49,6 +49,7 @@ public static partial class Levels {
 		Go("AudioSourceSuspendHack").AddComponent<AudioSourceSuspendHack>();
 		Go("GlobalGameDataxx").AddComponent<GlobalGameDataxx>();
 		Go("DynamicLoader").AddComponent<DynamicLoader>();
+		Go("StoreKitManager").AddComponent<StoreKitManager>();
 		Shop shop = Go("Shop").AddComponent<Shop>();
 		shop.Inventory = Inventory();
 		shop.Palec = Finger();
@@ -286,6 +287,7 @@ public static partial class Levels {
 		MenuPage page = Page("IAPPage", MenuState.IAP, slot);
 		GameObject g = page.gameObject;
 		IAPPage iap = g.AddComponent<IAPPage>();
+		g.AddComponent<IAPListener>();
 		iap.BuyButton = ButtonAt(g, Buttons.BuyIAP, 0, -5);
 		iap.BuyButtonText = Text(iap.BuyButton, "BuyButtonText", "", 0, 0);
 		IAPSelector selector = Selector<IAPSelector>(g, "IAPSelector", 0, 2, 13, 6);

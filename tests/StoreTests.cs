@@ -7,7 +7,7 @@ public class StoreTests {
 	/// <summary>
 	/// Runs with the store stand-in turned to paid (by test code alone) and the phone online.
 	/// </summary>
-	static Game Paid(Game game, string commands, bool iPad = false, bool paid = true) {
+	public static Game Paid(Game game, string commands, bool iPad = false, bool paid = true) {
 		FieldInfo payments = typeof(StoreKitBinding).GetField("paymentsAllowed", BindingFlags.NonPublic | BindingFlags.Static);
 		payments.SetValue(null, paid);
 		Environment.SetEnvironmentVariable("WWW_BASE_URL", "http://127.0.0.1:9");
@@ -17,6 +17,13 @@ public class StoreTests {
 			payments.SetValue(null, false);
 			Environment.SetEnvironmentVariable("WWW_BASE_URL", null);
 		}
+	}
+	/// <summary>
+	/// From the Panel, with the store paid: buys the item in that slot of the IAP page (0 the first
+	/// listed); the store has answered when the Panel is back.
+	/// </summary>
+	public static string BuyIAP(int slot) {
+		return "tap IAPMenu\nwait 1.5\n" + string.Concat(Enumerable.Repeat("drag 220 288 160 288 0.5\nwait 0.5\n", slot)) + "tap BuyIAP\nwait 1\n";
 	}
 	/// <summary>
 	/// The demo start, then DemoLater to level 1 in demo mode.
@@ -58,17 +65,37 @@ public class StoreTests {
 	}
 
 	[Fact]
-	public void InAppPurchaseBehindThePaidStoreAsksForTheSelectedProduct() {
-		string commands = ShopTests.Ready + "tap IAPMenu\nwait 1.5\nshow IAPSelector\nshow BuyButtonText\ndrag 300 288 60 288 1\ndrag 300 288 60 288 1\nwait 1\nshow BuyButtonText\ntap BuyIAP\nwait 1\ninspect GameMenu\nprefs\ntap IAPMenu\nwait 1.5\ntap MainPanel\nwait 1\ninspect GameMenu";
-		var g = Paid(new Game("FirstTime", 1, "Points", 100, "IAP Item_1", 1), commands);
-		Assert.Equal(new[] { "0", "2", "3", "4", "5", "7", "8", "6" }, g.Lines("texture IAPIcon").Select(l => l.Split("IAPIcon")[1].Trim()));
+	public void InAppPurchaseThroughThePaidStoreRecordsTheProductAndOpensItsTheme() {
+		string commands = ShopTests.Ready + "tap IAPMenu\nwait 1.5\nshow IAPSelector\nshow BuyButtonText\ndrag 300 288 60 288 1\ndrag 300 288 60 288 1\nwait 1\nshow BuyButtonText\ntap MainPanel\nwait 1\n"
+			+ BuyIAP(2) + "inspect GameMenu\nprefs\ntap IAPMenu\nwait 1.5\nshow IAPSelector\ntap MainPanel\nwait 1\n" + ThemeTests.Choose(4) + "tap SelectTheme\nwait 3.5\nshow Body";
+		var g = Paid(new Game("FirstTime", 1, "Points", 100, "Item|1| Enabled", 1, "Item|2| Enabled", 1), commands);
+		string[] lists = g.Output.Split("> show IAPSelector").Skip(1).Select(s => string.Join(",", s.Split("> show")[0].Split("texture IAPIcon").Skip(1).Select(i => i.Split('\n')[0].Trim()))).ToArray();
+		Assert.Equal(new[] { "0,1,2,3,4,5,7,8,6", "0,1,3,4,5,7,8,6" }, lists);
 		Assert.Equal(new[] { "Buy $0.99", "Buy $2.99" }, g.Lines("BuyButtonText (").Select(l => l.Split('"')[1]));
-		Assert.Contains("[phone] wait view \"Please Wait...\"", g.After("tap BuyIAP"));
-		Assert.Contains("[phone] store product request example.studio.aquarium.item0,example.studio.aquarium.item1,", g.After("tap BuyIAP"));
-		Assert.Contains("Buy IAP = example.studio.aquarium.item6\n", g.After("prefs"));
-		Assert.Equal(new[] { "Panel", "Panel" }, g.Lines("menu_state = ").Select(l => l.Split("= ")[1]));
-		var iPad = Paid(new Game("FirstTime", 1, "Points", 100), ShopTests.Ready + "tap IAPMenu\nwait 1.5\ntap BuyIAP\nwait 1", iPad: true);
-		Assert.StartsWith("example.studio.aquarium.hd.item", iPad.Pref("Buy IAP"));
+		string buy = g.After("tap BuyIAP");
+		string[] answers = { "[phone] wait view \"Please Wait...\"", "[phone] store product request example.studio.aquarium.item0,example.studio.aquarium.item1,", "[phone] store products example.studio.aquarium.item0,",
+			"[phone] store purchase example.studio.aquarium.item2 x 1", "[phone] store purchase of example.studio.aquarium.item2 succeeded", "[phone] wait view hidden" };
+		int[] at = answers.Select(a => buy.IndexOf(a)).ToArray();
+		Assert.DoesNotContain(-1, at);
+		Assert.Equal(at.OrderBy(i => i), at);
+		Assert.Contains("IAP Item_2 = 1\n", g.After("prefs"));
+		Assert.Contains("Buy IAP = example.studio.aquarium.item2\n", g.After("prefs"));
+		Assert.Contains("menu_state = Panel", g.After("inspect GameMenu"));
+		Assert.Equal("Zombie", g.After("show ThemesPage").Split("texture ")[5].Split('\n')[0]);
+		Assert.Contains("level 1 loaded", g.After("tap SelectTheme"));
+		Assert.Contains("texture Zombie", g.After("show Body"));
+		Assert.Equal("5", g.Pref("Selected Theme"));
+
+		var iPad = Paid(new Game("FirstTime", 1, "Points", 100), ShopTests.Ready + BuyIAP(0), iPad: true);
+		Assert.Contains("[phone] store purchase of example.studio.aquarium.hd.item0 succeeded", iPad.Output);
+		Assert.Equal("1", iPad.Pref("IAP Item_0"));
+	}
+
+	[Fact]
+	public void PurchaseThatTheStoreRefusesRecordsNothing() {
+		var g = new Game("FirstTime", 1, "Points", 100).Run(ShopTests.Ready + "send IAPPage OpenIAP\nsend IAPPage HandleIAP BuyIAP\nwait 1");
+		Assert.Contains(" failed: payments are not allowed\n[phone] wait view hidden", g.Output);
+		Assert.DoesNotContain(g.Prefs.Keys, k => k.StartsWith("IAP "));
 	}
 
 	[Fact]
@@ -82,10 +109,9 @@ public class StoreTests {
 	[InlineData(true, 1, false, false)]
 	[InlineData(true, 100, true, false)]
 	public void IAPButtonNeedsTheStorePointsAndSomethingLeftToBuy(bool paid, int points, bool allBought, bool shown) {
-		var prefs = new object[] { "FirstTime", 1, "Points", points }.ToList();
-		if (allBought) foreach (string item in new[] { "Item_0", "Item_1", "Item_2", "Item_3", "Item_4", "Item_5", "Item_7", "Item_8", "Pack01" }) prefs.AddRange(new object[] { "IAP " + item, 1 });
-		var g = Paid(new Game(prefs.ToArray()), "wait 3.5\nshow IAPMenu", paid: paid);
-		Assert.Equal(shown, g.After("show IAPMenu").Contains("button IAPMenu"));
+		var g = Paid(new Game("FirstTime", 1, "Points", points), (allBought ? ShopTests.Ready + string.Concat(Enumerable.Repeat(BuyIAP(0), 9)) : "wait 3.5\n") + "show PanelPage", paid: paid);
+		Assert.Contains("button Credits", g.After("show PanelPage"));
+		Assert.Equal(shown, g.After("show PanelPage").Contains("button IAPMenu"));
 		Assert.DoesNotContain("button IAPMenu", new Game("FirstTime", 1, "Points", 100).Run("wait 3.5\nshow IAPMenu").After("show IAPMenu"));
 	}
 

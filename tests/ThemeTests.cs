@@ -5,20 +5,27 @@ public class ThemeTests {
 	/// <summary>
 	/// Opens the themes page and drags the selection that many themes to the right.
 	/// </summary>
-	static string Choose(int steps) {
+	public static string Choose(int steps) {
 		return "tap ThemesSelector\nwait 1.5\n" + string.Concat(Enumerable.Repeat("drag 220 288 160 288 0.5\nwait 0.5\n", steps)) + "show ThemesPage\n";
 	}
 	static object[] Owned(params object[] more) {
 		return new object[] { "FirstTime", 1, "Item|1| Enabled", 1, "Item|2| Enabled", 1, "Item|80| Enabled", 1, "Item|30| Enabled", 1 }.Concat(more).ToArray();
 	}
+	/// <summary>
+	/// With the store paid: buys the IAP theme (4 to 8: IAP Item_1 to 5), chooses it, the fifth on
+	/// the Themes page, then runs the commands in the tank that has reloaded in it 0.3 s before.
+	/// </summary>
+	static Game Bought(int theme, string commands, params object[] prefs) {
+		return StoreTests.Paid(new Game(Owned(prefs.Concat(new object[] { "Points", 100 }).ToArray())), ShopTests.Ready + StoreTests.BuyIAP(theme - 3) + Choose(4) + "tap SelectTheme\nwait 2\n" + commands);
+	}
 
 	[Fact]
 	public void SelectingAnOpenThemeReloadsTheTankInItsMode() {
-		var g = new Game(Owned("Points", 4000, "IAP Item_2", 1)).Run(ShopTests.Ready + "show PanelPage\n" + Choose(0) + Choose(0).Replace("tap ThemesSelector\nwait 1.5\n", "drag 220 288 100 288 1\nwait 0.5\n")
+		var g = new Game(Owned("Points", 4000)).Run(ShopTests.Ready + "show PanelPage\n" + Choose(0) + Choose(0).Replace("tap ThemesSelector\nwait 1.5\n", "drag 220 288 100 288 1\nwait 0.5\n")
 			+ "drag 160 288 220 288 0.5\nwait 0.5\nshow ThemesPage\ntap SelectTheme\nwait 3.5\nshow\n");
 		Assert.Contains("button ThemesSelector", g.After("show PanelPage").Split(">")[1]);
 		string[] pages = g.Output.Split("> show ThemesPage");
-		Assert.Equal(new[] { "PlainTank", "Coral", "Ice", "Space", "Zombie" }, pages[1].Split("texture ").Skip(1).Select(t => t.Split('\n')[0]));
+		Assert.Equal(new[] { "PlainTank", "Coral", "Ice", "Space" }, pages[1].Split("texture ").Skip(1).Select(t => t.Split('\n')[0]));
 		Assert.DoesNotContain("SelectTheme (", pages[1]);
 		Assert.Contains("text \"You need 5000 points for this theme\"", pages[2]);
 		Assert.DoesNotContain("SelectTheme (", pages[2]);
@@ -51,9 +58,9 @@ public class ThemeTests {
 	[InlineData(2, 4999, "5000")]
 	[InlineData(3, 8999, "9000")]
 	[InlineData(3, 9000, null)]
-	[InlineData(4, 0, null)]
+	[InlineData(4, 2, null)]
 	public void ThemesNeedTheirPoints(int theme, int points, string needed) {
-		var g = new Game(Owned("Points", points, "IAP Item_1", 1)).Run("wait 5\ntap MainPanel\nwait 1\n" + Choose(theme));
+		var g = theme < 4 ? new Game(Owned("Points", points)).Run(ShopTests.Ready + Choose(theme)) : StoreTests.Paid(new Game(Owned("Points", points)), ShopTests.Ready + StoreTests.BuyIAP(1) + Choose(theme));
 		string page = g.After("show ThemesPage");
 		if (needed == null) Assert.Contains("SelectTheme (", page);
 		else Assert.Contains("You need " + needed + " points", page);
@@ -72,10 +79,9 @@ public class ThemeTests {
 		var plain = new Game(Owned("Points", 100)).Run("wait 3\ninspect Water\nshow Glitter");
 		Assert.Contains("ColorMixer\n  enabled = False", plain.After("inspect Water"));
 		Assert.DoesNotContain("emitting", plain.After("show Glitter"));
-		Assert.Contains("texture Zombie", new Game(Owned("Selected Theme", 5)).Run("wait 3\nshow Body").After("show Body"));
-		Assert.Contains("Glitter (0.0, 30.0, 40.0) emitting", new Game(Owned("Selected Theme", 7)).Run("wait 3.5\nshow Glitter").After("show Glitter"));
+		Assert.Contains("Glitter (0.0, 30.0, 40.0) emitting", Bought(7, "wait 1.2\nshow Glitter").After("show Glitter"));
 
-		var military = new Game(Owned("Selected Theme", 8, "Camera Type", 1)).Run("wait 5\nshow Water\nshow Body\ntap 160 385\ntap 160 385\nshow Bomb(Clone)\nwait 4\nshow Bomb(Clone)\nwait 4.5\nshow Bomb(Clone)\ntap 160 226\nwait 0.3\nshow Torpedo(Clone)");
+		var military = Bought(8, "wait 2.7\nshow Water\nshow Body\ntap 160 385\ntap 160 385\nshow Bomb(Clone)\nwait 4\nshow Bomb(Clone)\nwait 4.5\nshow Bomb(Clone)\ntap 160 226\nwait 0.3\nshow Torpedo(Clone)", "Camera Type", 1);
 		Assert.Contains("_Color RGBA", military.After("show Water"));
 		Assert.Contains("texture Military", military.After("show Body"));
 		string[] bombs = military.Output.Split("> show Bomb(Clone)");
@@ -85,7 +91,7 @@ public class ThemeTests {
 		Assert.DoesNotContain("Bomb(Clone) (", bombs[3]);
 		Assert.Contains("Torpedo(Clone) (", military.After("show Torpedo(Clone)"));
 
-		var newYear = new Game(Owned("Selected Theme", 6)).Run("wait 3\nshow NewYear(Clone)\nwait 2\nshow NewYear(Clone)\nsend NewYear(Clone) RunFireWorks\nwait 3\nsend NewYear(Clone) StopFireWorks\nshow NewYear(Clone)\nwait 3\nshow NewYear(Clone)");
+		var newYear = Bought(6, "wait 0.7\nshow NewYear(Clone)\nwait 2\nshow NewYear(Clone)\nsend NewYear(Clone) RunFireWorks\nwait 3\nsend NewYear(Clone) StopFireWorks\nshow NewYear(Clone)\nwait 3\nshow NewYear(Clone)");
 		string[] shows = newYear.Output.Split("> show NewYear(Clone)");
 		Assert.DoesNotContain("playing", shows[1]);
 		Assert.Contains("Glow (0.0, 32.0, 63.0) _MainTex offset (0.0, 0.5)", shows[1]);

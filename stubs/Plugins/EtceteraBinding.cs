@@ -17,6 +17,9 @@ public class EtceteraBinding {
 	public static void showBezelActivityViewWithLabel(string label) {
 		Console.WriteLine("[phone] wait view \"" + label + "\"");
 	}
+	public static void hideActivityView() {
+		Console.WriteLine("[phone] wait view hidden");
+	}
 	/// <summary>
 	/// The phone has a mail account.
 	/// </summary>
