@@ -1,8 +1,8 @@
 /*
  * Stand-in for the phone plugin of the store. The store is the phone's and is not here: it
  * answers that no payment can be made (only test code allows payments). A product request is
- * answered with the products asked for; a purchase of one of them succeeds only while payments
- * are allowed, else it fails. The answers come a frame later through the plugin's object in the
+ * answered with the products asked for; a purchase succeeds only while payments are allowed,
+ * else it fails. The answers come a frame later through the plugin's object in the
  * scene, StoreKitManager, which hands them on to the game's listeners. Each call and each answer
  * prints one line.
  */
@@ -13,19 +13,17 @@ using UnityEngine;
 
 public class StoreKitBinding {
 	static bool paymentsAllowed = false;
-	static string[] products = new string[0];
 
 	public static bool canMakePayments() {
 		return paymentsAllowed;
 	}
 	public static void requestProductData(string productIdentifiers) {
 		Console.WriteLine("[phone] store product request " + productIdentifiers);
-		products = productIdentifiers.Split(',');
-		StoreKitManager.Answer(() => StoreKitManager.instance.ProductListReceived(products));
+		StoreKitManager.Answer(() => StoreKitManager.instance.ProductListReceived(productIdentifiers.Split(',')));
 	}
 	public static void purchaseProduct(string productIdentifier, int quantity) {
 		Console.WriteLine("[phone] store purchase " + productIdentifier + " x " + quantity);
-		string error = !products.Contains(productIdentifier) ? "no such product" : !paymentsAllowed ? "payments are not allowed" : null;
+		string error = paymentsAllowed ? null : "payments are not allowed";
 		StoreKitManager.Answer(() => StoreKitManager.instance.PurchaseAnswered(productIdentifier, error));
 	}
 }
