@@ -101,6 +101,9 @@ public class DeviceTests {
 		Assert.Equal(new[] { 0.9f, 0.85f, 0.65f, 0.6f }, mesh.uv.Where((v, i) => i % 4 == 0).Select(v => (float)Math.Round(v.y, 3)));
 		Assert.Equal(54, mesh.triangles.Length);
 		Assert.Equal(new[] { 5, 10, 6, 5, 9, 10 }, mesh.triangles.Skip(24).Take(6));
+		panel.Zaczepienie = BorderedGUI.eZaczepienie.PrawyDolny;
+		panel.UpdateSize();
+		Assert.Equal(new Vector3(100, 50, 0), mesh.vertices[15]);
 	}
 
 	[Fact]

@@ -25,8 +25,10 @@ public class FishTests {
 		Assert.True(sm.getCurrentState().blokada_timer > 0);
 		sm.processEvent(transitionEvent.brak_jedzenia);
 		Assert.Same(sm.PlywanieDoJedzenia, sm.getCurrentState());
-		Updates(sm, 0.3f);
+		Updates(sm, 0.4f);
+		sm.processEvent(transitionEvent.brak_jedzenia);
 		Assert.Same(sm.PlywanieDoJedzenia, sm.getCurrentState());
+		Updates(sm, 0.7f);
 		sm.processEvent(transitionEvent.brak_jedzenia);
 		Assert.Same(sm.RozgladanieSie, sm.getCurrentState());
 	}
@@ -56,7 +58,7 @@ public class FishTests {
 	[InlineData(2881, 0, eFishMood.Agressive, 2f)]
 	[InlineData(7200, 0, eFishMood.Agressive, 2f)]
 	[InlineData(7201, 0, eFishMood.Depressed, 0.49f)]
-	[InlineData(7201, 3, eFishMood.Normal, 0.49f)]
+	[InlineData(7201, 3, eFishMood.Normal, 1f)]
 	public void FishMoodFollowsHungerUnlessAThemeIsOn(int glod, int theme, eFishMood mood, float speed) {
 		SaveGame save = new GameObject("SaveGame").AddComponent<SaveGame>();
 		SaveGame.StatusGlodu = glod;

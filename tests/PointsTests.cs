@@ -58,7 +58,14 @@ public class PointsTests {
 	[InlineData("Points", 12961, "32893")]
 	[InlineData("Points", 51841, "32943")]
 	public void AchievementsAreHandedOnInOFCommand(string key, int value, string achievement) {
-		Assert.Equal("UnlockAchievement|" + achievement, new Game(Back(0, key, value)).Run("wait 2.1").Pref("OFCommand"));
+		Assert.Equal("UnlockAchievement|" + achievement, new Game(Back(0, key, value)).Run("wait 3").Pref("OFCommand"));
+	}
+
+	[Fact]
+	public void AchievementsThatHoldTogetherAreHandedOnInTurn() {
+		var g = new Game(Back(0, "Statistics_Feed", 1, "Points", 1009)).Run("wait 2.1\nprefs\nwait 1");
+		Assert.Contains("OFCommand = UnlockAchievement|9533\n", g.After("prefs"));
+		Assert.Equal("UnlockAchievement|32793", g.Pref("OFCommand"));
 	}
 
 	[Fact]

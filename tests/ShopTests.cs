@@ -122,6 +122,15 @@ public class ShopTests {
 		Assert.False(shop.isBought(60));
 	}
 
+	[Fact]
+	public void ThemeModeBuysAndSellsBesideTheThemeAndItsFish() {
+		new Game("FirstTime", 1, "Points", 4000, "Item|1| Enabled", 1, "Item|2| Enabled", 1, "Item|30| Enabled", 1, "Selected Theme", 1).Run("wait 2.5");
+		Shop.instance.BuyItem(31);
+		Assert.True(Shop.instance.isBought(31));
+		Shop.instance.BuyItem(31);
+		Assert.False(Shop.instance.isBought(31));
+	}
+
 	[Theory]
 	[InlineData(0, "Goldfish", null)]
 	[InlineData(60, "Clock", "Red plant")]

@@ -69,7 +69,7 @@ public class StudioTests {
 		Assert.Contains("menu_state = Panel", g.After("inspect GameMenu"));
 
 		var down = Online(new Game("FirstTime", 1), ShopTests.Ready + Credits + "tap SendEmail\nwait 1\ntap MakePhoto\nwait 1", folder, serverUp: false);
-		Assert.Contains("[phone] mail composer", down.After("tap MakePhoto"));
+		Assert.DoesNotContain("[phone] mail composer", down.After("tap MakePhoto"));
 	}
 
 	[Fact]

@@ -36,7 +36,7 @@ public class TankTests {
 	[InlineData(100, 0, "1", "Orange_1")]
 	[InlineData(3000, 0, "2", "Orange_2")]
 	[InlineData(7300, 0, "0.49", "Orange_3")]
-	[InlineData(7300, 1, "0.49", "Orange_1")]
+	[InlineData(7300, 1, "1", "Orange_1")]
 	public void HungerSetsTheMoodUnlessAThemeIsOn(int glod, int theme, string speed, string texture) {
 		var g = Tank("Status glod", glod, "Selected Theme", theme).Run("wait 2.5\ninspect SaveGame\nshow Body");
 		Assert.Contains("mood_speed_modifier = " + speed + "\n", g.After("inspect SaveGame"));
@@ -54,8 +54,8 @@ public class TankTests {
 
 	[Fact]
 	public void TapsMakeTheFishNervousThenHideAndTheFingerDrawsIt() {
-		UnityEngine.Random.seed = 3;
-		string burst = string.Concat(Enumerable.Repeat("tap 160 300\n", 20)) + "wait 3\ninspect Ryba(Clone)\n";
+		UnityEngine.Random.seed = 1;
+		string burst = string.Concat(Enumerable.Repeat("tap 160 300\n", 20)) + "wait 4.5\ninspect Ryba(Clone)\n";
 		var g = Tank("Item|10| Enabled", 1).Run(ShopTests.Ready + "tap 160 300\ninspect Ryba(Clone)\nshow Main Camera\nwait 3\n" + burst + burst + burst
 			+ "wait 10\nhold 160 300 14\nshow Palec(Clone)\nshow Ryba(Clone)\nwait 0.3\ninspect Ryba(Clone)\nprefs");
 		Assert.Contains("audio playing", g.After("show Main Camera"));
@@ -73,7 +73,7 @@ public class TankTests {
 	public void BuyingSendsTheFishToTheSafePlaceAndTwoFishKeepApart() {
 		UnityEngine.Random.seed = 5;
 		string samples = string.Concat(Enumerable.Repeat("wait 0.5\nshow Ryba(Clone)\nshow Ryba2(Clone)\n", 40));
-		var g = Tank("Item|8| Enabled", 1).Run(ShopTests.Ready + "tap Inventory\nwait 1\ntap KategoriaKamienie\nwait 1\ntap 160 288\nwait 0.5\ninspect Ryba(Clone)\n" + samples);
+		var g = Tank("Item|8| Enabled", 1).Run(ShopTests.Ready + "tap Inventory\nwait 1\ntap KategoriaKamienie\nwait 1\ntap 160 288\nwait 1.5\ninspect Ryba(Clone)\n" + samples);
 		Assert.Contains("AkutalneAI = \"Bezpieczne miejsce\"", g.After("inspect Ryba(Clone)"));
 		var one = g.Lines("Ryba(Clone) (").Select(Position).ToArray();
 		var two = g.Lines("Ryba2(Clone) (").Select(Position).ToArray();

@@ -158,11 +158,11 @@ public class BorderedGUI : MonoBehaviour {
 				pos.x -= Wymiary.x;
 			break;
 			case eZaczepienie.LewyDolny:
-				pos.y += Wymiary.y;
+				pos.y -= Wymiary.y;
 			break;
 			case eZaczepienie.PrawyDolny:
 				pos.x -= Wymiary.x;
-				pos.y += Wymiary.y;
+				pos.y -= Wymiary.y;
 			break;
 		}
 		for ( int i = 0; i != 16; ++i )

@@ -387,7 +387,7 @@ public class FishAI : MonoBehaviour {
             if (!animation.IsPlaying("idle_middle")) {
                 animation.CrossFade("idle_middle");
             }
-        } else if (predkosc_ruchu_target > 0.2f && predkosc_ruchu_target < 0.4f) { //plynie normalnie
+        } else if (predkosc_ruchu_target >= 0.2f && predkosc_ruchu_target < 0.4f) { //plynie normalnie
             if (!animation.IsPlaying("idle_full")) {
                 animation.CrossFade("idle_full");
             }

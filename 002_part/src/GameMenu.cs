@@ -277,7 +277,7 @@ public class GameMenu : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
 
         iPhoneKeyboard.autorotateToLandscapeLeft = true;
-        iPhoneKeyboard.autorotateToLandscapeLeft = true;
+        iPhoneKeyboard.autorotateToLandscapeRight = true;
         iPhoneKeyboard.autorotateToPortrait = true;
         iPhoneKeyboard.autorotateToPortraitUpsideDown = true;
 
@@ -289,7 +289,7 @@ public class GameMenu : MonoBehaviour {
         InventoryPage.SendMessage("UpdateFishName",SendMessageOptions.DontRequireReceiver );
 
         iPhoneKeyboard.autorotateToLandscapeLeft = false;
-        iPhoneKeyboard.autorotateToLandscapeLeft = false;
+        iPhoneKeyboard.autorotateToLandscapeRight = false;
         iPhoneKeyboard.autorotateToPortrait = false;
         iPhoneKeyboard.autorotateToPortraitUpsideDown = false;
     }
@@ -329,6 +329,7 @@ public class GameMenu : MonoBehaviour {
         Texture2D t = new Texture2D(src.width, src.height, TextureFormat.ARGB32, false);
         t.ReadPixels(new Rect(0, 0, src.width, src.height), 0, 0);
         byte[] bytess = t.EncodeToPNG();
+        Destroy(t);
 
         string name = System.Guid.NewGuid().ToString();
 
@@ -346,6 +347,9 @@ public class GameMenu : MonoBehaviour {
         yield return w;
         print("done");
         print(w.text); 
+        if(w.error != null){
+            yield break;
+        }
         string maill = MailText1.text;
         maill = string.Format(maill,mypath +"/"+name);
               

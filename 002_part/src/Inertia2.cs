@@ -1,7 +1,7 @@
 /*
  * Eases val2 toward the SetValue target with an accumulating step. Each Update while the gap
- * exceeds 0.01, Acceleration grows by 0.001 toward the target and is added to val2, which GetValue
- * returns.
+ * exceeds 0.01, Acceleration grows by 0.001 toward the target, within MaxAcceleration, and is added
+ * to Velocity, which moves val2, within MaxVelocity; GetValue returns val2.
  */
 using UnityEngine;
 
@@ -37,9 +37,10 @@ public class Inertia2
 				Acceleration -= 0.001f;
 			}
 			
+			Acceleration = Mathf.Clamp(Acceleration, -MaxAcceleration, MaxAcceleration);
 			Velocity += Acceleration;
 			Velocity = Mathf.Clamp(Velocity, -MaxVelocity, MaxVelocity);
-			val2 += Acceleration;
+			val2 += Velocity;
 		}
 	}
 	#endregion

@@ -127,7 +127,7 @@ public bool DEMO;
 	        }
 
 	        // Process whatever is remaining.
-	        if (iWordStart < iPos - 1)
+	        if (iWordStart < iPos)
 	        {
 	            if (lastBreakingChar <= iWordStart)
 	                lastBreakingChar = iPos;

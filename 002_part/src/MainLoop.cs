@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 
 public class MainLoop : MonoBehaviour {
 	
@@ -132,7 +133,7 @@ public class MainLoop : MonoBehaviour {
 		
 
 		lastInterval = Time.realtimeSinceStartup;
-		updateAchievments();
+		StartCoroutine(updateAchievments());
 	}
 	
 	// Update is called once per frame
@@ -194,7 +195,7 @@ public class MainLoop : MonoBehaviour {
 	}
 	
 	
-	void updateAchievments() {
+	IEnumerator updateAchievments() {
 		
 		/*
 		1. Future King 9533 - Feed your fish on the first day. 
@@ -211,18 +212,18 @@ public class MainLoop : MonoBehaviour {
 		
 		*/
 		
-		if (PlayerPrefs.GetInt("Statistics_Feed") > 0) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|9533");
-		if (PlayerPrefs.GetInt("Statistics_DayVisits") >= 3) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32763");
-		if (PlayerPrefs.GetInt("Statistics_PlayWith") > 0) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32773");
-		if (PlayerPrefs.GetInt("Statistics_Terror") > 0) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32783");
+		if (PlayerPrefs.GetInt("Statistics_Feed") > 0) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|9533"); yield return new WaitForSeconds(0.2f); }
+		if (PlayerPrefs.GetInt("Statistics_DayVisits") >= 3) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32763"); yield return new WaitForSeconds(0.2f); }
+		if (PlayerPrefs.GetInt("Statistics_PlayWith") > 0) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32773"); yield return new WaitForSeconds(0.2f); }
+		if (PlayerPrefs.GetInt("Statistics_Terror") > 0) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32783"); yield return new WaitForSeconds(0.2f); }
 		
-		if (SaveGame.Points > 1008) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32793");
-		if (SaveGame.Points > 4320) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32823");
-		if (SaveGame.Points > 12960) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32893");
-		if (SaveGame.Points > 51840) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32943");
+		if (SaveGame.Points > 1008) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32793"); yield return new WaitForSeconds(0.2f); }
+		if (SaveGame.Points > 4320) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32823"); yield return new WaitForSeconds(0.2f); }
+		if (SaveGame.Points > 12960) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32893"); yield return new WaitForSeconds(0.2f); }
+		if (SaveGame.Points > 51840) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32943"); yield return new WaitForSeconds(0.2f); }
 		
-		if (Time.realtimeSinceStartup > 7200) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32903");
-		if (Time.realtimeSinceStartup > 7200 * 3) PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32923");
+		if (Time.realtimeSinceStartup > 7200) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32903"); yield return new WaitForSeconds(0.2f); }
+		if (Time.realtimeSinceStartup > 7200 * 3) { PlayerPrefs.SetString("OFCommand", "UnlockAchievement|32923"); yield return new WaitForSeconds(0.2f); }
 				
 		
 		

@@ -149,7 +149,10 @@ public class SaveGame : MonoBehaviour {
 		}
 		
 		//Włączony motyw przywraca normalny nastrój
-		if(PlayerPrefs.GetInt("Selected Theme")!=0) res=eFishMood.Normal;
+		if(PlayerPrefs.GetInt("Selected Theme")!=0){
+			res=eFishMood.Normal;
+            mood_speed_modifier = 1.0f;
+		}
 		
         print("FishMood = " + res);
 

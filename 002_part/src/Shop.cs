@@ -210,7 +210,7 @@ public class Shop : MonoBehaviour {
 			{
 			GameObject o = (GameObject) Itemy_w_akwarium[i];
 			item_info ii = (item_info) o.GetComponent(typeof(item_info));
-			if(item.SaveID == ii.save_id)
+			if(ii != null && item.SaveID == ii.save_id)
 			{
 				print("wywwalamyy");
 				
@@ -257,7 +257,7 @@ public class Shop : MonoBehaviour {
 			{
 				GameObject o = (GameObject) Itemy_w_akwarium[i];
 				item_info ii = (item_info) o.GetComponent(typeof(item_info));
-				if(ii.Typ == shopItem.Typ || ii.Typ == kolidujacy_typ)
+				if(ii != null && (ii.Typ == shopItem.Typ || ii.Typ == kolidujacy_typ))
 				{
 					o.BroadcastMessage("OnShopEventSell", SendMessageOptions.DontRequireReceiver);
 					Destroy(o);

@@ -116,7 +116,7 @@ public class StandbyPage : MonoBehaviour {
                 ToJump = false;
             }
         }
-        if (pStart < (pos - 1))
+        if (pStart < pos)
         {
             if (pEnd <= pStart) pEnd = pos;
             if (result.Length > 0) result += "\n";
