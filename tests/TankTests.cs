@@ -53,6 +53,15 @@ public class TankTests {
 	}
 
 	[Fact]
+	public void TheFishKeepsItsEyeOnTheCamera() {
+		var g = Tank().Run("wait 4\ninspect Eye\ninspect Ryba(Clone)\ninspect Main Camera");
+		float[] eye = Position(g.After("inspect Eye").Split("localPosition = ")[1]);
+		float[] fish = Position(g.After("inspect Ryba(Clone)").Split("\n  position = ")[1]), cam = Position(g.After("inspect Main Camera").Split("\n  position = ")[1]);
+		Assert.InRange(eye[0] - (cam[0] - fish[0]) / 160, -0.01f, 0.01f);
+		Assert.InRange(eye[1] - (cam[1] - fish[1]) / 160, -0.01f, 0.01f);
+	}
+
+	[Fact]
 	public void TapsMakeTheFishNervousThenHideAndTheFingerDrawsIt() {
 		UnityEngine.Random.seed = 1;
 		string burst = string.Concat(Enumerable.Repeat("tap 160 300\n", 20)) + "wait 4.5\ninspect Ryba(Clone)\n";

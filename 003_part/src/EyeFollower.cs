@@ -14,7 +14,7 @@ public class EyeFollower : MonoBehaviour
 
 	public virtual void Update()
 	{
-		GameObject eye = null;
+		GameObject eye = Camera.main.gameObject;
 		if (eye)
 		{
 			this.delta = eye.transform.position - this.transform.position;
