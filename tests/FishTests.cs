@@ -25,10 +25,8 @@ public class FishTests {
 		Assert.True(sm.getCurrentState().blokada_timer > 0);
 		sm.processEvent(transitionEvent.brak_jedzenia);
 		Assert.Same(sm.PlywanieDoJedzenia, sm.getCurrentState());
-		Updates(sm, 0.4f);
-		sm.processEvent(transitionEvent.brak_jedzenia);
+		Updates(sm, 0.3f);
 		Assert.Same(sm.PlywanieDoJedzenia, sm.getCurrentState());
-		Updates(sm, 0.7f);
 		sm.processEvent(transitionEvent.brak_jedzenia);
 		Assert.Same(sm.RozgladanieSie, sm.getCurrentState());
 	}

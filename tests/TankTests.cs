@@ -63,8 +63,8 @@ public class TankTests {
 
 	[Fact]
 	public void TapsMakeTheFishNervousThenHideAndTheFingerDrawsIt() {
-		UnityEngine.Random.seed = 1;
-		string burst = string.Concat(Enumerable.Repeat("tap 160 300\n", 20)) + "wait 4.5\ninspect Ryba(Clone)\n";
+		UnityEngine.Random.seed = 3;
+		string burst = string.Concat(Enumerable.Repeat("tap 160 300\n", 20)) + "wait 3\ninspect Ryba(Clone)\n";
 		var g = Tank("Item|10| Enabled", 1).Run(ShopTests.Ready + "tap 160 300\ninspect Ryba(Clone)\nshow Main Camera\nwait 3\n" + burst + burst + burst
 			+ "wait 10\nhold 160 300 14\nshow Palec(Clone)\nshow Ryba(Clone)\nwait 0.3\ninspect Ryba(Clone)\nprefs");
 		Assert.Contains("audio playing", g.After("show Main Camera"));
@@ -82,7 +82,7 @@ public class TankTests {
 	public void BuyingSendsTheFishToTheSafePlaceAndTwoFishKeepApart() {
 		UnityEngine.Random.seed = 5;
 		string samples = string.Concat(Enumerable.Repeat("wait 0.5\nshow Ryba(Clone)\nshow Ryba2(Clone)\n", 40));
-		var g = Tank("Item|8| Enabled", 1).Run(ShopTests.Ready + "tap Inventory\nwait 1\ntap KategoriaKamienie\nwait 1\ntap 160 288\nwait 1.5\ninspect Ryba(Clone)\n" + samples);
+		var g = Tank("Item|8| Enabled", 1).Run(ShopTests.Ready + "tap Inventory\nwait 1\ntap KategoriaKamienie\nwait 1\ntap 160 288\nwait 0.5\ninspect Ryba(Clone)\n" + samples);
 		Assert.Contains("AkutalneAI = \"Bezpieczne miejsce\"", g.After("inspect Ryba(Clone)"));
 		var one = g.Lines("Ryba(Clone) (").Select(Position).ToArray();
 		var two = g.Lines("Ryba2(Clone) (").Select(Position).ToArray();

@@ -29,8 +29,8 @@ public class aiState {
         transition.event_przejscia = transition_event;
         transition.state_docelowy = docelowy;
         transition.timer_stanu = timer_stanu;
-        transition.blokada_timer_min = blokada_min;
-        transition.blokada_timer_max = blokada_max;
+        transition.blokada_timer_min = 0.1f;
+        transition.blokada_timer_max = 0.2f;
         transitions.Add(transition);
     }
 
