@@ -35,8 +35,7 @@ public class ArcadePopup : MonoBehaviour
 		this.angle = 0f;
 		float single = 0.01f;
 		Vector3 vector3 = this.transform.localScale;
-		float single1 = single;
-		vector3.x = single1;
+		vector3.x = single;
 		this.transform.localScale = vector3;
 		single = 0.01f;
 		Vector3 vector31 = this.transform.localScale;
@@ -68,19 +67,15 @@ public class ArcadePopup : MonoBehaviour
 				this.amp = Mathf.Lerp(this.amp, 0f, 0.08f);
 				this.size = Mathf.Lerp(this.size, 1f, 0.3f);
 				size = Mathf.Clamp(size, 0.01f, 2f);
-				checked
-				{
-					this.angle += 2f;
-					float single = this.orginal.x * size;
-					Vector3 vector3 = this.transform.localScale;
-					float single1 = single;
-					vector3.x = single1;
-					this.transform.localScale = vector3;
-					single = this.orginal.y * size;
-					Vector3 vector31 = this.transform.localScale;
-					vector31.y = single;
-					this.transform.localScale = vector31;
-				}
+				this.angle += 2f;
+				float single = this.orginal.x * size;
+				Vector3 vector3 = this.transform.localScale;
+				vector3.x = single;
+				this.transform.localScale = vector3;
+				single = this.orginal.y * size;
+				Vector3 vector31 = this.transform.localScale;
+				vector31.y = single;
+				this.transform.localScale = vector31;
 			}
 		}
 		return;

@@ -25,8 +25,7 @@ public class EmittterControl : MonoBehaviour
 		this.transform.position = this.Zrodla[num].transform.position;
 		float single = this.transform.position.z + 3f;
 		Vector3 vector3 = this.transform.position;
-		float single1 = single;
-		vector3.z = single1;
+		vector3.z = single;
 		this.transform.position = vector3;
 		this.emiter.Emit();
 		return;

@@ -20,8 +20,7 @@ public class EyeFollower : MonoBehaviour
 			this.delta = eye.transform.position - this.transform.position;
 			float single = this.delta.x / 160f;
 			Vector3 vector3 = this.Eye.transform.localPosition;
-			float single1 = single;
-			vector3.x = single1;
+			vector3.x = single;
 			this.Eye.transform.localPosition = vector3;
 			single = this.delta.y / 160f;
 			Vector3 vector31 = this.Eye.transform.localPosition;

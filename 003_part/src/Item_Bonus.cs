@@ -64,8 +64,7 @@ public class Item_Bonus : MonoBehaviour
 		}
 		float single = this.transform.position.y + this.move_down;
 		Vector3 vector31 = this.transform.position;
-		float single1 = single;
-		vector31.y = single1;
+		vector31.y = single;
 		this.transform.position = vector31;
 	}
 

@@ -31,12 +31,11 @@ public class PykPiasku : MonoBehaviour
 		if (Input.GetMouseButtonDown(0))
 		{
 			Ray ray = Camera.mainCamera.ScreenPointToRay(Input.mousePosition);
-			RaycastHit raycastHit = new RaycastHit();
-			RaycastHit raycastHit1 = raycastHit;
-			if (Physics.Raycast(ray, out raycastHit1, 1000f, 1024))
+			RaycastHit raycastHit;
+			if (Physics.Raycast(ray, out raycastHit, 1000f, 1024))
 			{
 				this.pyk = true;
-				this.pyk_pos = raycastHit1.point;
+				this.pyk_pos = raycastHit.point;
 				this.pyk_screen_pos = Input.mousePosition.y;
 			}
 		}
@@ -51,15 +50,12 @@ public class PykPiasku : MonoBehaviour
 				single = (Mathf.Clamp01(single) + 0.1f) * 20f;
 				single = Mathf.Clamp(single, 0f, 16f);
 				this.p1.transform.position = this.pyk_pos;
-				float single1 = single;
 				Vector3 vector3 = this.p1.worldVelocity;
-				float single2 = single1;
-				vector3.y = single2;
+				vector3.y = single;
 				this.p1.worldVelocity = vector3;
 				this.p1.Emit();
-				single1 = single;
 				Vector3 vector31 = this.p2.worldVelocity;
-				vector31.y = single1;
+				vector31.y = single;
 				this.p2.worldVelocity = vector31;
 				this.p2.transform.position = this.pyk_pos;
 				this.p2.Emit();
