@@ -345,12 +345,12 @@ public class FishAI : MonoBehaviour {
         Debug.DrawRay(transform.position, transform.right * up_axis_rotation_inertia.GetValue(), Color.magenta);
 
         //obroty - scalanie w jeden obrot na bazie poprzednich i sandomizowanie ich
-        float speed = Mathf.Clamp(delta.magnitude, 10, 1000); //zmniejszamy wplyw obrotu pionowego w odleglosciach mniejszych niz 10
+        float distance = Mathf.Clamp(delta.magnitude, 10, 1000); //zmniejszamy wplyw obrotu pionowego w odleglosciach mniejszych niz 10
         float speed_imp = speed_impulse.GetValue();
         if (SaveGame.instance.mood_speed_modifier <= 0.5f) speed_imp = 0; //jak rybka nie ma sily to sie nie dygocze
 
         up_axis_rotation = up_axis_rotation_inertia.GetValue();
-        right_axis_rotation = Mathf.Lerp(right_axis_rotation, delta.y * (1 / speed), 0.1f * RandPoziomu.GetValue());
+        right_axis_rotation = Mathf.Lerp(right_axis_rotation, delta.y * (1 / distance), 0.1f * RandPoziomu.GetValue());
         
             //poziomo obrot
             Quaternion step_rotation = Quaternion.AngleAxis(up_axis_rotation * (Speeeed_Celowania + speed_imp), Vector3.up);
@@ -558,9 +558,9 @@ public class FishAI : MonoBehaviour {
         AkcjeUzytkownika.instance.ZjedzJedzenie(jedzenie);
         SaveGame.StatusGlodu = 0;
         SaveGame.instance.getFishMood();
-        Jedzenie newrol = (Jedzenie) jedzenie.GetComponent(typeof(Jedzenie));
+        Jedzenie pokarm = (Jedzenie) jedzenie.GetComponent(typeof(Jedzenie));
         FishTextureChanger colorerRybka = (FishTextureChanger) gameObject.GetComponentInChildren(typeof(FishTextureChanger));
-        colorerRybka.smoothTextureChange(newrol.Kolor);
+        colorerRybka.smoothTextureChange(pokarm.Kolor);
     }
 
     void OnDrawGizmos() {
