@@ -15,7 +15,7 @@ public class Bubbles : MonoBehaviour
 	}
 	#endregion
 
-	#region life cycle
+	#region UpdateSoundONOFF()
 	void UpdateSoundONOFF()
 	{
 		if (SaveGame.BubblesSound == 0)
@@ -30,7 +30,7 @@ public class Bubbles : MonoBehaviour
 	}
 	#endregion
 
-	#region public API
+	#region OnApplicationPause()
 	/// <summary>
 	/// Runs on both pause and resume, since pause is not checked.
 	/// </summary>
