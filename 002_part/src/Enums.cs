@@ -142,23 +142,23 @@ public enum eTypPrzedmiotu
 
 public enum transitionEvent
 {
-	timer_w_stanie,			// obs³uga timera w aktualnym stanie
+	timer_w_stanie,			// obsługa timera w aktualnym stanie
 	
 	wpadlo_jedzenie, 		// do wszystkich ryb gdy jedzenie zostanie rzucone do akwarium
-	jedzenie_w_zasiegu,		// do wszystkich ryb gdy jedzenie dostatecznie sie do nich zbli¿y
+	jedzenie_w_zasiegu,		// do wszystkich ryb gdy jedzenie dostatecznie sie do nich zbliży
 	rozmyslila_sie_od_jedzenia,	// do konkretnej ryby gdy straci zainteresowanie rybim pokarmem
 	zjada,					// gdy ryba rozpoczyna zerowanie
-	zjedzony,				// gdy ryba zakoñczy zrywanie p³atków
-	nowy_cel,				// gdy ryba znajdzie nowy cel w zasiêgu swojego wzroku, ale nie jedzenie
-	brak_jedzenia, 			// gdy z³apany ociera siê o szybê i nie widzi jedzenia
+	zjedzony,				// gdy ryba zakończy zrywanie płatków
+	nowy_cel,				// gdy ryba znajdzie nowy cel w zasięgu swojego wzroku, ale nie jedzenie
+	brak_jedzenia, 			// gdy złapany ociera się o szybę i nie widzi jedzenia
 	
-	palec_dotyka,			// gdy u¿ytkownik dotyka szybê palcem
-	palec_koniec,			// gdy u¿ytkownik cofa palec ze szybki, koniec pukania
-	palec_blisko,			// gdy palec zostanie siê dostatecznie zbli¿y do ryb
-	palec_daleko,			// gdy palec zostanie siê na tyle oddali od ryb, ¿e ju¿ widz¹ one jego odbicie
+	palec_dotyka,			// gdy użytkownik dotyka szybę palcem
+	palec_koniec,			// gdy użytkownik cofa palec ze szybki, koniec pukania
+	palec_blisko,			// gdy palec zostanie się dostatecznie zbliży do ryb
+	palec_daleko,			// gdy palec zostanie się na tyle oddali od ryb, że już widzą one jego odbicie
 
 	pukanie_w_szybke,		// do wszystkich ryb przy podstukiwaniu w szybke
-	nowy_przedmiot,			// wiadomoœæ do ryb gdy u¿ytkownik wprowadza zmiany do akwarium
+	nowy_przedmiot,			// wiadomość do ryb gdy użytkownik wprowadza zmiany do akwarium
 	natarczywe_pukanie,
 	ukryla_sie
 }
