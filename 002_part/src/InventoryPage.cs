@@ -30,13 +30,13 @@ public class InventoryPage : MonoBehaviour {
         orginal_points = Points.text;
         orginal_next_item_points = NextItemPoints.text;
 
-        ButtonCategory.Add(Buttons.KategoriaKamienie, 1 );
-        ButtonCategory.Add(Buttons.KategoriaWraki, 6 );
-        ButtonCategory.Add(Buttons.KategoriaRosliny, 2 );
-        ButtonCategory.Add(Buttons.KategoriaRybie, 0 );
-        ButtonCategory.Add(Buttons.KategoriaDriftwood, 3 );
-        ButtonCategory.Add(Buttons.KategoriaZegary, 5 );
-        ButtonCategory.Add(Buttons.KategoriaBackdrops, 4 );
+        ButtonCategory.Add(Buttons.KategoriaKamienie, (int)eKategorieSelectora.Kamienie );
+        ButtonCategory.Add(Buttons.KategoriaWraki, (int)eKategorieSelectora.Wraki );
+        ButtonCategory.Add(Buttons.KategoriaRosliny, (int)eKategorieSelectora.Rosliny );
+        ButtonCategory.Add(Buttons.KategoriaRybie, (int)eKategorieSelectora.Rybie );
+        ButtonCategory.Add(Buttons.KategoriaDriftwood, (int)eKategorieSelectora.Driftwood );
+        ButtonCategory.Add(Buttons.KategoriaZegary, (int)eKategorieSelectora.Zegary );
+        ButtonCategory.Add(Buttons.KategoriaBackdrops, (int)eKategorieSelectora.Backdrop );
     }
 
     void Start() {

@@ -355,19 +355,19 @@ public class Shop : MonoBehaviour {
 	
 	public bool isThisType(int typ, Item_Shop item)
 	{
-		if(typ == 4 && item.Typ == eTypPrzedmiotu.Tlo)
+		if(typ == (int)eKategorieSelectora.Backdrop && item.Typ == eTypPrzedmiotu.Tlo)
 			return true;
-		if(typ == 1 && (item.Typ == eTypPrzedmiotu.Kamien || item.Typ == eTypPrzedmiotu.Piasek))
+		if(typ == (int)eKategorieSelectora.Kamienie && (item.Typ == eTypPrzedmiotu.Kamien || item.Typ == eTypPrzedmiotu.Piasek))
 			return true;
-		if(typ == 0 && (item.Typ == eTypPrzedmiotu.Akwarium || item.Typ == eTypPrzedmiotu.Babelki || item.Typ == eTypPrzedmiotu.Jedzenie || item.Typ == eTypPrzedmiotu.Ryba || item.Typ == eTypPrzedmiotu.Themes))
+		if(typ == (int)eKategorieSelectora.Rybie && (item.Typ == eTypPrzedmiotu.Akwarium || item.Typ == eTypPrzedmiotu.Babelki || item.Typ == eTypPrzedmiotu.Jedzenie || item.Typ == eTypPrzedmiotu.Ryba || item.Typ == eTypPrzedmiotu.Themes))
 			return true;
-		if(typ == 5 && item.Typ == eTypPrzedmiotu.Zegar)
+		if(typ == (int)eKategorieSelectora.Zegary && item.Typ == eTypPrzedmiotu.Zegar)
 			return true;
-		if(typ == 2 && item.Typ == eTypPrzedmiotu.Roslina)
+		if(typ == (int)eKategorieSelectora.Rosliny && item.Typ == eTypPrzedmiotu.Roslina)
 			return true;
-		if(typ == 3 && item.Typ == eTypPrzedmiotu.Driftwood)
+		if(typ == (int)eKategorieSelectora.Driftwood && item.Typ == eTypPrzedmiotu.Driftwood)
 			return true;
-		if(typ == 6 && item.Typ == eTypPrzedmiotu.Ornament)
+		if(typ == (int)eKategorieSelectora.Wraki && item.Typ == eTypPrzedmiotu.Ornament)
 			return true;
 			
 		return false;
