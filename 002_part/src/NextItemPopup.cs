@@ -50,7 +50,7 @@ public class NextItemPopup : MonoBehaviour {
 		}
 
 
-		target_progress = Mathf.InverseLerp((float)prev_item.WarunekPojawienia, (float)item.WarunekPojawienia, (float)SaveGame.Points);
+		target_progress = Mathf.InverseLerp(prev_item.WarunekPojawienia, item.WarunekPojawienia, SaveGame.Points);
 		progress_bar_delay = 1.0f;
 		ProgressBar.renderer.material.SetTextureOffset("_MainTex", new Vector2(1.0f, 0.0f));
 		
