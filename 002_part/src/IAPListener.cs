@@ -1,8 +1,10 @@
+/*
+ * Takes the store's answers to BuyIAP: buys the product kept under "Buy IAP" when the store lists it,
+ * records a bought one under the key that IAPPage, PanelPage and ThemesPage read, and hides the wait view.
+ */
 using UnityEngine;
 using System.Collections.Generic;
 
-// Takes the store's answers to BuyIAP: buys the product kept under "Buy IAP" when the store lists it,
-// records a bought one under the key that IAPPage, PanelPage and ThemesPage read, and hides the wait view.
 public class IAPListener : MonoBehaviour {
     IAPPage iap_page;
 
